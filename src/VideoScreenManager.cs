@@ -1,0 +1,41 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class VideoScreenManager : MonoBehaviour
+{
+
+    public GameObject videoPanel;
+
+    private VideoPlayerManager_FullScreen videoPlayer;
+
+    public VideoUIControlsManager videoUIControlsManager;
+
+    // Use this for initialization
+    void Start()
+    {
+
+        videoPlayer = videoPanel.GetComponent<VideoPlayerManager_FullScreen>();
+
+        StartCoroutine(StartVideo());
+    }
+
+    IEnumerator StartVideo() {
+
+        // Half a second passes before the clip starts. The controls are set up 0.15 s later and
+        // cache the player's frameCount at that point.
+        yield return new WaitForSeconds(0.5f);
+
+        videoPlayer.StartVideo(VideoPlayerManager_FullScreen.ClipName.PROMO_1);
+
+        yield return new WaitForSeconds(0.15f);
+
+        videoUIControlsManager.InitiatePlay();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+}

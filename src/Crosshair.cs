@@ -86,11 +86,15 @@ public class Crosshair : MonoBehaviour
             }
             else
             {
-                // A ray that misses everything leaves the timer running, so only hitting a
-                // non-control collider resets it.
                 IsOverARControl = false;
                 OverARControlTimer = 0.0f;
             }
+        }
+        else
+        {
+            // A ray that misses everything also ends the gaze, so the control must be held.
+            IsOverARControl = false;
+            OverARControlTimer = 0.0f;
         }
 
         if (IsOverARControl)

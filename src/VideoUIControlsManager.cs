@@ -37,12 +37,16 @@ public class VideoUIControlsManager : MonoBehaviour
     {
         SliderManager.OnSliderTap += SetSliderTapped;
         SliderManager.OnSliderRelease += SetSliderUntapped;
+        VideoScreenTapManager.OnScreenTap += HandleCanvasTapOn;
+        VideoScreenTapManager.OnScreenRelease += HandleCanvesTapOff;
     }
 
     void OnDisable()
     {
         SliderManager.OnSliderTap -= SetSliderTapped;
         SliderManager.OnSliderRelease -= SetSliderUntapped;
+        VideoScreenTapManager.OnScreenTap -= HandleCanvasTapOn;
+        VideoScreenTapManager.OnScreenRelease -= HandleCanvesTapOff;
     }
 
     // Start is called before the first frame update

@@ -75,6 +75,10 @@ public class WestworldLoadingScreen : MonoBehaviour
                     DisplayText("Loading resources...");
                     StartCoroutine(CheckSetUp());
                 }
+                else
+                {
+                    obbisok = true;
+                }
             }
             else
             {

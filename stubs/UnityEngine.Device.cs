@@ -287,33 +287,27 @@ namespace UnityEngine
             return Entries.ContainsKey(key);
         }
 
-        public static string GetString(string key, string defaultValue = "")
+        public static string GetString(string key)
         {
             Entry entry;
             if (Entries.TryGetValue(key, out entry) && entry.type == StringType)
                 return entry.value;
-            return defaultValue;
+            return "";
         }
 
-        public static int GetInt(string key, int defaultValue = 0)
+        public static int GetInt(string key)
         {
             Entry entry;
             int value;
             if (Entries.TryGetValue(key, out entry) && entry.type == IntType
                 && int.TryParse(entry.value, NumberStyles.Integer, CultureInfo.InvariantCulture, out value))
                 return value;
-            return defaultValue;
+            return 0;
         }
 
         public static void SetString(string key, string value)
         {
             Entries[key] = new Entry { type = StringType, value = value ?? "" };
-            Save();
-        }
-
-        public static void SetInt(string key, int value)
-        {
-            Entries[key] = new Entry { type = IntType, value = value.ToString(CultureInfo.InvariantCulture) };
             Save();
         }
 
@@ -324,7 +318,7 @@ namespace UnityEngine
         }
 
         /// Writes every preference to the file.
-        public static void Save()
+        static void Save()
         {
             Dictionary<string, Entry> all = Entries;
             StringBuilder text = new StringBuilder();
@@ -409,12 +403,9 @@ namespace UnityEngine
         public WebCamTexture(string deviceName, int requestedWidth, int requestedHeight)
             : base(deviceName, requestedWidth, requestedHeight)
         {
-            this.deviceName = deviceName;
         }
 
         public static WebCamDevice[] devices => new WebCamDevice[] { new WebCamDevice(FrontCamera, true) };
-
-        public string deviceName { get; }
 
         public bool isPlaying => playing;
 
@@ -427,13 +418,13 @@ namespace UnityEngine
         {
             foreach (WebCamDevice device in devices)
             {
-                if (device.name == deviceName)
+                if (device.name == name)
                 {
                     playing = true;
                     return;
                 }
             }
-            Debug.Log("Cannot find camera device " + deviceName);
+            Debug.Log("Cannot find camera device " + name);
         }
 
         public void Pause()

@@ -150,52 +150,25 @@ namespace UnityEngine
             public string eventName;
         }
 
-        Dictionary<string, State> states = new Dictionary<string, State>();
-        // Instantiate copies fields as they are; this tells a copy from the animator that made the table.
-        WeakReference statesOwner;
+        readonly Dictionary<string, State> states = new Dictionary<string, State>();
         string state;
         float stateTime;
         bool eventSent;
 
-        public Animator()
-        {
-            statesOwner = new WeakReference(this);
-        }
-
         /// Stand-in: the state playing now (null before any).
-        public string currentState
-        {
-            get { return state; }
-            set { Enter(value); }
-        }
+        public string currentState => state;
 
         /// Stand-in: declares a state, its length in seconds and the method its animation event calls at the end.
         public void AddState(string name, float length, string eventName = null)
         {
-            States()[name] = new State { length = length, eventName = eventName };
+            states[name] = new State { length = length, eventName = eventName };
         }
 
         public void CrossFade(string stateName, float transitionDuration)
         {
-            Enter(stateName);
-        }
-
-        void Enter(string stateName)
-        {
             state = stateName;
             stateTime = 0f;
             eventSent = false;
-        }
-
-        // A copy made by Instantiate gets its own table of states (copied), as each Unity animator has its own.
-        Dictionary<string, State> States()
-        {
-            if (!ReferenceEquals(statesOwner.Target, this))
-            {
-                states = new Dictionary<string, State>(states);
-                statesOwner = new WeakReference(this);
-            }
-            return states;
         }
 
         protected internal override void Tick(float deltaTime)
@@ -423,19 +396,12 @@ namespace UnityEngine.Video
         bool playing;
         bool paused;
         bool awake;
-        Dictionary<ushort, bool> audioTracks = new Dictionary<ushort, bool>();
-        Dictionary<ushort, AudioSource> audioTargets = new Dictionary<ushort, AudioSource>();
-        // Instantiate copies fields as they are; this tells a copy from the player that made the tables.
-        WeakReference audioOwner;
+        readonly Dictionary<ushort, bool> audioTracks = new Dictionary<ushort, bool>();
+        readonly Dictionary<ushort, AudioSource> audioTargets = new Dictionary<ushort, AudioSource>();
 
         public bool playOnAwake = true;
         public VideoSource source = VideoSource.VideoClip;
         public VideoAudioOutputMode audioOutputMode = VideoAudioOutputMode.Direct;
-
-        public VideoPlayer()
-        {
-            audioOwner = new WeakReference(this);
-        }
 
         /// Setting a clip stops the player and leaves it unprepared, before its first frame.
         public VideoClip clip
@@ -484,32 +450,12 @@ namespace UnityEngine.Video
 
         public void EnableAudioTrack(ushort trackIndex, bool enabled)
         {
-            AudioMaps();
             audioTracks[trackIndex] = enabled;
         }
 
         public void SetTargetAudioSource(ushort trackIndex, AudioSource source)
         {
-            AudioMaps();
             audioTargets[trackIndex] = source;
-        }
-
-        public AudioSource GetTargetAudioSource(ushort trackIndex)
-        {
-            AudioMaps();
-            AudioSource target;
-            return audioTargets.TryGetValue(trackIndex, out target) ? target : null;
-        }
-
-        // A copy made by Instantiate gets its own audio routing (copied), not the original's tables.
-        void AudioMaps()
-        {
-            if (!ReferenceEquals(audioOwner.Target, this))
-            {
-                audioTracks = new Dictionary<ushort, bool>(audioTracks);
-                audioTargets = new Dictionary<ushort, AudioSource>(audioTargets);
-                audioOwner = new WeakReference(this);
-            }
         }
 
         /// Starts preparing the clip; isPrepared turns true on a later frame.

@@ -1,7 +1,6 @@
 // Stand-in of the Unity engine's UI (events, graphics, buttons, sliders, layout, event triggers), written from the
 // calls that src/, the example and the tests make. It draws nothing: widgets hold their values and run the
 // listeners the scene adds.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine.Events
@@ -21,20 +20,10 @@ namespace UnityEngine.Events
             listeners.Add(call);
         }
 
-        public void RemoveListener(UnityAction call)
-        {
-            listeners.Remove(call);
-        }
-
         public void Invoke()
         {
             foreach (UnityAction call in listeners.ToArray())
                 call();
-        }
-
-        internal void CopyListenersTo(UnityEvent other)
-        {
-            other.listeners.AddRange(listeners);
         }
     }
 
@@ -47,20 +36,10 @@ namespace UnityEngine.Events
             listeners.Add(call);
         }
 
-        public void RemoveListener(UnityAction<T0> call)
-        {
-            listeners.Remove(call);
-        }
-
         public void Invoke(T0 arg0)
         {
             foreach (UnityAction<T0> call in listeners.ToArray())
                 call(arg0);
-        }
-
-        internal void CopyListenersTo(UnityEvent<T0> other)
-        {
-            other.listeners.AddRange(listeners);
         }
     }
 }
@@ -71,22 +50,9 @@ namespace UnityEngine.UI
 
     public class Graphic : Behaviour
     {
-        static Texture whiteTexture;
-
         public Color color = Color.white;
 
         public RectTransform rectTransform => transform as RectTransform;
-
-        /// The texture the graphic shows; a plain graphic shows Unity's 4x4 white texture.
-        public virtual Texture mainTexture
-        {
-            get
-            {
-                if (whiteTexture == null)
-                    whiteTexture = new Texture2D("UnityWhite", 4, 4);
-                return whiteTexture;
-            }
-        }
     }
 
     public class Text : Graphic
@@ -98,7 +64,7 @@ namespace UnityEngine.UI
     {
         public Texture texture;
 
-        public override Texture mainTexture => texture;
+        public Texture mainTexture => texture;
     }
 
     public class Selectable : Behaviour
@@ -111,35 +77,7 @@ namespace UnityEngine.UI
         {
         }
 
-        ButtonClickedEvent clicked = new ButtonClickedEvent();
-        // Instantiate copies fields as they are; this tells a copy from the object that made the event.
-        WeakReference clickedOwner;
-
-        public Button()
-        {
-            clickedOwner = new WeakReference(this);
-        }
-
-        /// A copy made by Instantiate gets its own event with the original's listeners, as in Unity.
-        public ButtonClickedEvent onClick
-        {
-            get
-            {
-                if (!ReferenceEquals(clickedOwner.Target, this))
-                {
-                    ButtonClickedEvent own = new ButtonClickedEvent();
-                    clicked.CopyListenersTo(own);
-                    clicked = own;
-                    clickedOwner = new WeakReference(this);
-                }
-                return clicked;
-            }
-            set
-            {
-                clicked = value;
-                clickedOwner = new WeakReference(this);
-            }
-        }
+        public ButtonClickedEvent onClick { get; } = new ButtonClickedEvent();
     }
 
     public class Slider : Selectable
@@ -149,35 +87,18 @@ namespace UnityEngine.UI
         }
 
         float current;
-        float min;
         float max = 1f;
-        SliderEvent changed = new SliderEvent();
-        // Instantiate copies fields as they are; this tells a copy from the object that made the event.
-        WeakReference changedOwner;
 
-        public Slider()
-        {
-            changedOwner = new WeakReference(this);
-        }
+        public SliderEvent onValueChanged { get; } = new SliderEvent();
 
-        /// Kept within [minValue, maxValue]; a change runs onValueChanged with the new value.
+        /// Kept within [0, maxValue]; a change runs onValueChanged with the new value.
         public float value
         {
             get { return current; }
             set { Set(value); }
         }
 
-        /// Changing a bound brings the value back within the range (and reports the change).
-        public float minValue
-        {
-            get { return min; }
-            set
-            {
-                min = value;
-                Set(current);
-            }
-        }
-
+        /// Lowering the maximum brings the value back within the range (and reports the change).
         public float maxValue
         {
             get { return max; }
@@ -188,32 +109,9 @@ namespace UnityEngine.UI
             }
         }
 
-        /// A copy made by Instantiate gets its own event with the original's listeners, as in Unity.
-        public SliderEvent onValueChanged
-        {
-            get
-            {
-                if (!ReferenceEquals(changedOwner.Target, this))
-                {
-                    SliderEvent own = new SliderEvent();
-                    changed.CopyListenersTo(own);
-                    changed = own;
-                    changedOwner = new WeakReference(this);
-                }
-                return changed;
-            }
-            set
-            {
-                changed = value;
-                changedOwner = new WeakReference(this);
-            }
-        }
-
         void Set(float input)
         {
-            float low = Math.Min(min, max);
-            float high = Math.Max(min, max);
-            float clamped = input < low ? low : (input > high ? high : input);
+            float clamped = input < 0f ? 0f : (input > max ? max : input);
             if (clamped == current)
                 return;
             current = clamped;
@@ -237,8 +135,6 @@ namespace UnityEngine.EventSystems
     /// The pointer that pressed or released a control.
     public class PointerEventData
     {
-        /// Where the pointer is, in screen pixels from the bottom-left corner.
-        public Vector2 position;
     }
 
     /// A script base that receives pointer presses and releases on its object. Scripts override the handlers;

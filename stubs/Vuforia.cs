@@ -132,14 +132,7 @@ namespace Vuforia
         public static HashSet<string> InView { get; } = new HashSet<string>();
 
         Status status = Status.NO_POSE;
-        List<ITrackableEventHandler> handlers = new List<ITrackableEventHandler>();
-        // Instantiate copies fields as they are; this tells a copy from the trackable that made the list.
-        WeakReference handlersOwner;
-
-        public TrackableBehaviour()
-        {
-            handlersOwner = new WeakReference(this);
-        }
+        readonly List<ITrackableEventHandler> handlers = new List<ITrackableEventHandler>();
 
         public string TrackableName { get; set; }
 
@@ -148,19 +141,8 @@ namespace Vuforia
         /// Adds the handler and, as Vuforia does, tells it the current status at once (previous = new).
         public void RegisterTrackableEventHandler(ITrackableEventHandler trackableEventHandler)
         {
-            Handlers().Add(trackableEventHandler);
+            handlers.Add(trackableEventHandler);
             trackableEventHandler.OnTrackableStateChanged(status, status);
-        }
-
-        // A copy made by Instantiate starts with no handlers, as in Vuforia.
-        List<ITrackableEventHandler> Handlers()
-        {
-            if (!ReferenceEquals(handlersOwner.Target, this))
-            {
-                handlers = new List<ITrackableEventHandler>();
-                handlersOwner = new WeakReference(this);
-            }
-            return handlers;
         }
 
         protected virtual void Update()
@@ -177,7 +159,7 @@ namespace Vuforia
                 return;
             Status previous = status;
             status = next;
-            foreach (ITrackableEventHandler handler in Handlers().ToArray())
+            foreach (ITrackableEventHandler handler in handlers.ToArray())
                 handler.OnTrackableStateChanged(previous, next);
         }
     }

@@ -235,4 +235,56 @@ public class JobTests
         Assert.Equal(2, Regex.Matches(output, "The quiz was NOT completed this session").Count);
         Has("^3-Selfie_Screen", AppRun.Show(output, 4));
     }
+
+    [Fact]
+    public void Job12_TheTrailerPlaysWithControlsThatFadeReturnPauseAndSeek()
+    {
+        string output = AppRun.Run(English + ToIntro + Quiz + "; tap AR_Control_Watch_Trailer; wait 1.2; show; wait 2; show;"
+            + " tap 500 500; show; click PauseButton; wait 1; show; press VideoSlider; slide VideoSlider 500; release VideoSlider;"
+            + " wait 0.5; show; turn landscape; show; click HomeButton; wait 0.1; show");
+        string playing = AppRun.Show(output, 0);
+        Has("^4-FullScreenVideo_Scene", playing);
+        Has("VideoPlayer clip=promo_EN frame=([1-9][0-9]*)/600 playing", playing);
+        Has("VideoSlider \\| Slider value=[1-9][0-9.]*/1000", playing);
+        Has("HomeLabel \\| Text \"RETURN HOME\"", playing);
+        string faded = AppRun.Show(output, 1);
+        Has("VideoControls \\| VideoUIControlsManager; Animator state=fade_anim", faded);
+        Has("PauseButton \\| Button disabled", faded);
+        Has("Animator state=appear_anim", AppRun.Show(output, 2));
+        string paused = AppRun.Show(output, 3);
+        Has("VideoPlayer clip=promo_EN [^\n]* paused", paused);
+        Has("PlayButton \\| Button", paused);
+        Has("VideoPlayer clip=promo_EN frame=(3[0-9][0-9])/600 playing", AppRun.Show(output, 4));
+        string landscape = AppRun.Show(output, 5);
+        Has("TopSpacer \\| LayoutElement flexibleHeight=0\\b", landscape);
+        Has("MiddleSection \\| LayoutElement flexibleHeight=1\\b", landscape);
+        Has("^2-Main_AR_Scene", AppRun.Show(output, 6));
+    }
+
+    [Fact]
+    public void Job13_TheSelfieFadesInTheFilterAndSavesThePicture()
+    {
+        string data = AppRun.NewDataFolder();
+        string output = AppRun.Run(French + "; click HomeButton; click SelfieButton; wait 0.5; show; click TakeSelfieButton;"
+            + " wait 0.7; show; wait 1; show; click CaptureButton; show; wait 1; show; key escape; show; click BackButton; wait 0.1; show", data);
+        string camera = AppRun.Show(output, 0);
+        Has("^3-Selfie_Screen", camera);
+        Has("VuforiaBehaviour disabled[^\n]*VideoBackgroundBehaviour disabled", camera);
+        Has("WebCamTexture playing", camera);
+        Has("SelfieInstructionLabel \\| Text \"REGARDER LA CAMÉRA\"", camera);
+        string fading = AppRun.Show(output, 1);
+        Has("SelfieRobotImage \\| RawImage texture=robot_filter alpha=0\\.[1-9]", fading);
+        Has("WWBrandingCanvasFR", fading);
+        Has("WebCamTexture paused", fading);
+        Has("SelfieRobotImage \\| RawImage texture=robot_filter alpha=1\\b", AppRun.Show(output, 2));
+        string capturing = AppRun.Show(output, 3);
+        Has("SFXSource \\| AudioSource clip=sfx_transition", capturing);
+        HasNot("CaptureButton|MainUICanvas", capturing);
+        Has("CaptureButton", AppRun.Show(output, 4));
+        Assert.Single(Directory.GetFiles(Path.Combine(data, "MyScreenshots"), "WW_Selfie_*.png"));
+        string back = AppRun.Show(output, 5);
+        Has("WebCamTexture playing", back);
+        HasNot("SelfieRobotCanvas|WWBrandingCanvasFR", back);
+        Has("^2-Main_AR_Scene", AppRun.Show(output, 6));
+    }
 }

@@ -77,7 +77,7 @@ public class RulesTests
     {
         string shown = null;
         foreach (Transform child in panel.transform)
-            if (child.gameObject.activeSelf && child.gameObject) shown = child.name;
+            if (child.gameObject.activeSelf) shown = child.name;
         return shown;
     }
 
@@ -170,5 +170,25 @@ public class RulesTests
         {
             ScreenTapManager.OnARControlClicked -= handler;
         }
+    }
+
+    [Fact]
+    public void RotaterTurnsItsObjectAndCamFollowerKeepsToTheFloorUnderTheCamera()
+    {
+        Rotater rotater = null;
+        CamFollower follower = null;
+        StartScene(() =>
+        {
+            rotater = new GameObject("ScanRing").AddComponent<Rotater>();
+            rotater.RotationPerSecond = new Vector3(0f, 90f, 0f);
+            GameObject camera = new GameObject("ARCamera");
+            camera.transform.position = new Vector3(0.5f, 1.2f, -2f);
+            follower = new GameObject("Floor").AddComponent<CamFollower>();
+            follower.ARCamTransform = camera.transform;
+        });
+        Engine.Run(0.98f);
+        Assert.Equal(90f, rotater.transform.localEulerAngles.y, 1);
+        Vector3 floor = follower.transform.position;
+        Assert.Equal((0.5f, 0f, -2f), (floor.x, floor.y, floor.z));
     }
 }

@@ -136,6 +136,15 @@ public class JobTests
     }
 
     [Fact]
+    public void Job5_FindingTheMarkerOverTheDownloadPanelCountsAsClosingIt()
+    {
+        string output = AppRun.Run("wait 3; click EnglishButton; see white; wait 1; show; lose white; wait 0.5; show");
+        HasNot("DownloadPanel", AppRun.Show(output, 0));
+        Assert.Contains("Language was chosen...", output);
+        Has("Instructions1Label \\| Text \"SCAN \"", AppRun.Show(output, 1));
+    }
+
+    [Fact]
     public void Job6_TappingThroughTheQuizShowsTheMatchedCharacter()
     {
         string quizWithChecks = Quiz.Replace("wait 12;", "wait 1; tap 5 5; show; wait 11;");
@@ -158,7 +167,7 @@ public class JobTests
     {
         string output = AppRun.Run(English + ToIntro + "; tap AR_Control_Begin; wait 5.5; tap AR_Control_Pariah; wait 0.6;"
             + " tap AR_Control_PythonPass; wait 0.6; show");
-        Assert.Single(Regex.Matches(output, "Processing question response on: Q0"));
+        Assert.Equal(2, Regex.Matches(output, "Processing question response").Count);
         Has("Q2_Controls\\(Clone\\)", AppRun.LastShow(output));
     }
 
@@ -216,6 +225,19 @@ public class JobTests
         string back = AppRun.Show(output, 3);
         HasNot("ExplorePanel", back);
         Has("InstructionsPanel", back);
+    }
+
+    [Fact]
+    public void Job10_AfterAFinishedQuizBackFromExploreReturnsToTheResult()
+    {
+        string output = AppRun.Run(English + ToIntro + Quiz + "; tap AR_Control_Explore; wait 1; show; click BackButton; show");
+        string exploring = AppRun.Show(output, 0);
+        Has("ExplorePanel", exploring);
+        HasNot("Answer_Controls", exploring);
+        string result = AppRun.Show(output, 1);
+        HasNot("ExplorePanel", result);
+        Has("AnswerCharPanel\n *Maeve_EN\\(Clone\\)", result);
+        Has("Answer_Controls\\(Clone\\)", result);
     }
 
     [Fact]

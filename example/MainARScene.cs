@@ -134,7 +134,7 @@ static class MainARScene
         texts.howToNotifications = Kit.Label("HowToNotificationsLabel", h);
         texts.howToProducedBy = Kit.Label("HowToProducedByLabel", h);
         texts.rowSpecialThanks = Kit.Obj("RowSpecialThanks", h);
-        Kit.Label("SpecialThanksLabel", texts.rowSpecialThanks.transform, "Special thanks to the Westworld fans");
+        Kit.Label("SpecialThanksLabel", texts.rowSpecialThanks.transform, "SPECIAL THANKS");
         Kit.Button("HowToCloseButton", h, () => menuUI.HandleHowToCloseButtonClick());
 
         GameObject settingsPanel = Kit.Obj("SettingsPanel", ui, false);
@@ -203,7 +203,7 @@ static class MainARScene
         explore.ExplorePanel = explorePanel;
         explore.leftArrow = Kit.Button("ExploreLeftArrow", explorePanel.transform, () => sceneManager.ToggleExploreLeft()).gameObject;
         explore.rightArrow = Kit.Button("ExploreRightArrow", explorePanel.transform, () => sceneManager.ToggleExploreRight()).gameObject;
-        explore.exploreHeaderTxt = Kit.Label("ExploreHeaderLabel", explorePanel.transform, "WESTWORLD");
+        explore.exploreHeaderTxt = Kit.Label("ExploreHeaderLabel", explorePanel.transform, "EXPLORE");
         explore.exploreTextTxt = Kit.Label("ExploreTextLabel", explorePanel.transform, "");
         GameObject exploreCharPanel = Place(Kit.Obj("ExploreCharPanel", c, false), new Vector3(0f, 0.3f, 0.25f));
         Kit.Add<MeshRenderer>(exploreCharPanel).material = Kit.Mat("explore_backdrop");
@@ -284,7 +284,7 @@ static class MainARScene
         sceneManager.AnswerCharPanel = answerCharPanel;
         sceneManager.ExplorePanel = explorePanel;
         sceneManager.ExploreCharPanel = exploreCharPanel;
-        sceneManager.exploreUIPrefab = TextPrefab("ExploreUI", "WESTWORLD");
+        sceneManager.exploreUIPrefab = TextPrefab("ExploreUI", "EXPLORE");
         sceneManager.AudioManager = audio;
         sceneManager.progressBarObject = progressBar;
         sceneManager.quizManager = quizManager;

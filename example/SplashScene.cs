@@ -12,6 +12,6 @@ static class SplashScene
         loader.loadingDelay = 2f;
 
         RawImage logo = Kit.Add<RawImage>(Kit.Obj("SplashLogo", canvas.transform));
-        logo.texture = Kit.Tex("westworld_splash", 1080, 1920);
+        logo.texture = Kit.Tex("splash_logo", 1080, 1920);
     }
 }

@@ -47,6 +47,7 @@ static class MainARScene
         wwAudioManager audio = Kit.Add<wwAudioManager>(audioObj);
         audio.BackgroundSource = Kit.Add<AudioSource>(Kit.Obj("BackgroundSource", audioObj.transform));
         audio.BackgroundSource.clip = Kit.Audio("ww_background_music", 180f);
+        audio.BackgroundSource.playOnAwake = false;
         audio.SFXSource = Kit.Add<AudioSource>(Kit.Obj("SFXSource", audioObj.transform));
         audio.FR_SFXSource = Kit.Add<AudioSource>(Kit.Obj("FR_SFXSource", audioObj.transform));
         audio.sfxInit = Kit.Audio("sfx_init", 0.5f);

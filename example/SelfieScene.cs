@@ -19,6 +19,7 @@ static class SelfieScene
         audioManager.BackgroundSource = Kit.Add<AudioSource>(Kit.Obj("BackgroundSource", audioObj.transform));
         audioManager.BackgroundSource.clip = Kit.Audio("ww_background_music", 180f);
         audioManager.BackgroundSource.playOnAwake = false;
+        audioManager.BackgroundSource.playOnAwake = false;
         audioManager.SFXSource = Kit.Add<AudioSource>(Kit.Obj("SFXSource", audioObj.transform));
         audioManager.SFXSource.playOnAwake = false;
         audioManager.sfxTransition = Kit.Audio("sfx_transition", 1.2f);

@@ -252,6 +252,11 @@ static class Program
             if (part != null)
                 parts.Add(part);
         }
+        Transform transform = go.transform;
+        if (transform.position.magnitude > 1e-4f)
+            parts.Add("pos=" + transform.position);
+        if (transform.localEulerAngles.magnitude > 1e-3f)
+            parts.Add("rot=" + transform.localEulerAngles);
         return string.Join("; ", parts);
     }
 

@@ -156,7 +156,7 @@ public class JobTests
         Has("ProgressBar \\| MeshRenderer material=pb_20", q2);
         Assert.Contains("You are matched to: Maeve", output);
         string result = AppRun.Show(output, 1);
-        Has("AnswerCharPanel\n *Maeve_EN\\(Clone\\)", result);
+        Has("AnswerCharPanel[^\n]*\n *Maeve_EN\\(Clone\\)", result);
         Has("Answer_Controls\\(Clone\\)", result);
         Has("ProgressBar \\| MeshRenderer material=pb_100", result);
         Has("SFXSource \\| AudioSource clip=char_maeve t=[0-9.]+ playing", result);
@@ -205,7 +205,7 @@ public class JobTests
         string output = AppRun.Run(French + ToIntro + Quiz + "; click ReloadAppButton; wait 1; show");
         Assert.Contains("The quiz was completed this session....", output);
         string result = AppRun.LastShow(output);
-        Has("AnswerCharPanel\n *Maeve_FR\\(Clone\\)", result);
+        Has("AnswerCharPanel[^\n]*\n *Maeve_FR\\(Clone\\)", result);
         Has("Answer_Controls_FRENCH\\(Clone\\)", result);
     }
 
@@ -236,7 +236,7 @@ public class JobTests
         HasNot("Answer_Controls", exploring);
         string result = AppRun.Show(output, 1);
         HasNot("ExplorePanel", result);
-        Has("AnswerCharPanel\n *Maeve_EN\\(Clone\\)", result);
+        Has("AnswerCharPanel[^\n]*\n *Maeve_EN\\(Clone\\)", result);
         Has("Answer_Controls\\(Clone\\)", result);
     }
 

@@ -109,7 +109,7 @@ namespace UnityEngine
         {
             double d = radians * Mathf.Rad2Deg % 360.0;
             if (d < 0) d += 360.0;
-            if (d > 359.9999) d = 0;
+            if (d > 359.9999 || d == 0) d = 0;
             return (float)d;
         }
 

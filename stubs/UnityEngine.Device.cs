@@ -75,8 +75,6 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
-
         public Vector2 position { get; set; }
 
         public TouchPhase phase { get; set; }
@@ -114,11 +112,8 @@ namespace UnityEngine
         {
             FrameInput down = Ahead(0);
             FrameInput up = Ahead(1);
-            int fingerId = 0;
-            while (down.touches.Exists(t => t.fingerId == fingerId) || up.touches.Exists(t => t.fingerId == fingerId))
-                fingerId++;
-            down.touches.Add(new Touch { fingerId = fingerId, position = screenPoint, phase = TouchPhase.Began });
-            up.touches.Add(new Touch { fingerId = fingerId, position = screenPoint, phase = TouchPhase.Ended });
+            down.touches.Add(new Touch { position = screenPoint, phase = TouchPhase.Began });
+            up.touches.Add(new Touch { position = screenPoint, phase = TouchPhase.Ended });
         }
 
         /// Host: the left mouse button goes down at the screen point on the next frame and up on the frame after.

@@ -109,9 +109,9 @@ namespace UnityEngine
             this.height = height;
         }
 
-        public virtual int width { get; }
+        public int width { get; }
 
-        public virtual int height { get; }
+        public int height { get; }
     }
 
     public class Texture2D : Texture

@@ -74,6 +74,9 @@ static class Program
         if (string.IsNullOrEmpty(streaming))
             streaming = Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
         Application.streamingAssetsPath = streaming;
+
+        if (Environment.GetEnvironmentVariable("WW_CAMERA") == "none")
+            WebCamTexture.devices = new WebCamDevice[0];
         return true;
     }
 

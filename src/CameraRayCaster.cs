@@ -62,6 +62,12 @@ public class CameraRayCaster : MonoBehaviour {
             }
             
         }
+        else
+        {
+            // A ray that misses everything also ends the gaze, so the control must be held.
+            IsOverARControl = false;
+            OverARControlTimer = 0.0f;
+        }
         if (IsOverARControl)
         {
             // In FixedUpdate deltaTime is the fixed step, so at 0.02 s selection takes 100 steps.

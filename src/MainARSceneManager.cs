@@ -563,6 +563,7 @@ public class MainARSceneManager : MonoBehaviour {
                 currState = MainAR_SceneState.DOING_QUESTIONS;
             } else if(currQuestionNumber == (numQuestions + 1)) {
                 Debug.Log("In the else on AdvanceQuestion...");
+                currState = MainAR_SceneState.COMPUTING_RESULT;
                 RunQuizResults();
             }
             SwapQuestionControls();
@@ -594,6 +595,7 @@ public class MainARSceneManager : MonoBehaviour {
 
         GameObject targetControlsClone = null;
         GameObject targetIndicatorsClone = null;
+        Vector3 controlsPosition = new Vector3(0f, 0f, 0f);
         // Only Q2 has a French controls prefab. Q1 and Q3–Q5 share one controls prefab across
         // languages and switch only the indicators. Each controls clone deals its own buttons
         // through DealControls.
@@ -667,7 +669,7 @@ public class MainARSceneManager : MonoBehaviour {
                 targetControlsClone = Instantiate(Answer_Controls_FRENCH, new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject;
             }
             targetControlsClone.transform.parent = AR_TargetControlsContainer.transform;
-            targetControlsClone.transform.localPosition = new Vector3(0.002f, 0f, -0.013f);
+            controlsPosition = new Vector3(0.002f, 0f, -0.013f);
         
             targetIndicatorsClone = Instantiate(A1_Indicators, new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject;
             AR_TargetVideoPanel.gameObject.SetActive(false);
@@ -678,9 +680,9 @@ public class MainARSceneManager : MonoBehaviour {
         // left the indicators null would throw on the parenting below.
         if(targetControlsClone != null ) {
             // Assigning transform.parent keeps the world position and rotation. The local values
-            // are therefore reset afterwards to place the clone at the container origin.
+            // are therefore set afterwards: the container origin, offset for the answer controls.
             targetControlsClone.transform.parent = AR_TargetControlsContainer.transform;
-            targetControlsClone.transform.localPosition = new Vector3(0f, 0f, 0f);
+            targetControlsClone.transform.localPosition = controlsPosition;
             targetControlsClone.transform.localRotation = Quaternion.identity;	
             lastQuestionControls = targetControlsClone;
 

@@ -184,6 +184,7 @@ public class PlayerPrefsManager {
 		} 
 
 		isQuizComletedThisSession = isQuizDoneThisSession;
+		PlayerPrefs.SetInt (preferenceKeys[(int)PreferenceIndex.QUIZ_COMPLETE_THIS_SESSION], result);
 	}
 
 	public bool IsQuizCompleteThisSession ()
@@ -198,6 +199,7 @@ public class PlayerPrefsManager {
 	{
 		SetCurrQuizResultPref (true);
 		currMatchCharacter = matchCharacter;
+		PlayerPrefs.SetString (preferenceKeys[(int)PreferenceIndex.MATCH_CHARACTER_THIS_SESSION], matchCharacter);
 	}
 
 	public bool IsMatchCharacterSetThisSession()

@@ -13,8 +13,9 @@ public class ProcessingUIManager : MonoBehaviour {
     private bool hasPlayStarted;
     private bool hasPlayCompleted;
 
-	// Use this for initialization
-    void Start()
+	// Use this for initialization. Awake runs as soon as the view is shown, so the flags are set
+	// before PlayProcessingSequence starts a sequence, not after it.
+    void Awake()
     {
         displayTimer = 0;
 
@@ -41,12 +42,12 @@ public class ProcessingUIManager : MonoBehaviour {
 
         displayTimer += Time.deltaTime;
 
-        // Fires on every frame once 4 seconds have passed and the video reports complete.
-        // Subscribers must tolerate repeated calls. The timer also runs before any sequence
-        // starts.
-        if (displayTimer >= 4f && videoPlayerManager.IsVideoComplete() && OnVideoComplete != null)
+        // Fires once per started sequence, once 4 seconds have passed and the video reports
+        // complete.
+        if (hasPlayStarted && !hasPlayCompleted && displayTimer >= 4f && videoPlayerManager.IsVideoComplete() && OnVideoComplete != null)
         {
             Debug.Log("Firing end processing video event...");
+            hasPlayCompleted = true;
             OnVideoComplete();
         }
 	}

@@ -13,10 +13,10 @@ public class QuizManager : MonoBehaviour {
     /// </summary>
     private int[] quizSums;
     /// <summary>
-    /// The last character credited for each question, indexed by question number; used to undo a
-    /// point when stepping back.
+    /// The points credited to each character on each question, indexed by question number then
+    /// character; used to undo an answer when stepping back.
     /// </summary>
-    private CHARACTER[] responses;
+    private int[,] responses;
 
 	private int currQuizNum;
 	private int numQuizQuestions = 5;
@@ -30,10 +30,10 @@ public class QuizManager : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		// numCharacterResults must equal the number of CHARACTER values. responses has 5 slots to
+		// numCharacterResults must equal the number of CHARACTER values. responses has 5 rows to
 		// match numQuizQuestions.
 		quizSums = new int[numCharacterResults];
-        responses = new CHARACTER[5];
+        responses = new int[5, numCharacterResults];
 		// -1 means not started until BeginTrackingQuiz sets 0. An answer before that matches no
 		// branch but still advances the question.
 		currQuizNum = -1;
@@ -127,30 +127,30 @@ public class QuizManager : MonoBehaviour {
 	public void IncrementCharacterSum(CHARACTER character)
 	{
 		quizSums[(int)character]++;
-        // Only the last character credited on a question is kept. For example, the black hat on
-        // question 2 credits three characters, but only DrFord is kept, so a rollback removes one
-        // point, from DrFord alone.
-        responses[currQuizNum] = character;
+        responses[currQuizNum, (int)character]++;
 		Debug.Log ("Sums: " + quizSums);
 	}
 
     /// <summary>
-    /// Steps back one question and removes one point from the character recorded for it. From
-    /// question 0 the index drops to -1 and no point is removed.
+    /// Steps back one question and removes every point its answer credited. From question 0 the
+    /// index drops to -1 and no point is removed.
     /// </summary>
     public void RollBackLastResponse()
     {
         currQuizNum--;
         if (currQuizNum >= 0)
         {
-            CHARACTER character = responses[currQuizNum];
-            quizSums[(int)character]--;
+            for (int i = 0; i < numCharacterResults; i++)
+            {
+                quizSums[i] -= responses[currQuizNum, i];
+                responses[currQuizNum, i] = 0;
+            }
         }
     }
 
 	/// <summary>
-	/// Clamps at index 4, so answering past the last question stays on it instead of running out of
-	/// range.
+	/// Clamps at 5, one past the last question, so a rollback after the last answer takes back that
+	/// answer, and answering past the end scores nothing.
 	/// </summary>
 	public void AdvanceQuestion()
     {
@@ -158,7 +158,7 @@ public class QuizManager : MonoBehaviour {
 
         if (currQuizNumber >= numQuizQuestions)
         {
-            currQuizNumber = numQuizQuestions - 1;
+            currQuizNumber = numQuizQuestions;
         }
 
         Debug.Log("QuizManager curr Question num: " + currQuizNumber);

@@ -11,7 +11,8 @@ public class ScreenTapManager : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (Input.GetMouseButtonDown(0))
+        // Touches are also reported as mouse button 0, so the mouse counts only without a touch.
+        if (Input.GetMouseButtonDown(0) && Input.touchCount == 0)
         {
             CheckForARControl(Input.mousePosition);
         }

@@ -94,11 +94,11 @@ public class SelfieCam : MonoBehaviour
     }
 
     /// <summary>
-    /// Negated to match the rotation applied in Update.
+    /// Negated to match the rotation applied in Update; 0 when no camera was opened.
     /// </summary>
     public int GetCameraOrientation()
     {
-        return -selfieCam.videoRotationAngle;
+        return selfieCam != null ? -selfieCam.videoRotationAngle : 0;
     }
 
     public Vector2 GetCamDimensions()
@@ -116,7 +116,13 @@ public class SelfieCam : MonoBehaviour
 
     public Color[] TakePicture()
     {
-        Color[] image = selfieCam.GetPixels();
+        // Returns no pixels when no camera was opened.
+        Color[] image = new Color[0];
+
+        if (selfieCam != null)
+        {
+            image = selfieCam.GetPixels();
+        }
 
         return image;
     }
@@ -133,13 +139,19 @@ public class SelfieCam : MonoBehaviour
 
     public void PauseCamera()
     {
-        selfieCam.Pause();
+        if (selfieCam != null)
+        {
+            selfieCam.Pause();
+        }
         camPaused = true;
     }
 
     public void ResumeCamera()
     {
-        selfieCam.Play();
+        if (selfieCam != null)
+        {
+            selfieCam.Play();
+        }
         camPaused = false;
     }
 }

@@ -27,7 +27,12 @@ public class VideoPlayerManager_FullScreen : MonoBehaviour {
     void OnEnable()
     {
         Application.runInBackground = true;
-        InitPlayer();
+        // The player is added on the first enable only; a later enable takes its seek handler back.
+        if (videoPlayer == null) {
+            InitPlayer();
+        } else {
+            videoPlayer.seekCompleted += HandleSeekOpCompleted;
+        }
     }
 
     void OnDisable() {
@@ -92,8 +97,8 @@ public class VideoPlayerManager_FullScreen : MonoBehaviour {
     }
 
     /// <summary>
-    /// Complete only once the current frame index reaches frameCount. Before playback starts the
-    /// frame index is below zero, so this returns false.
+    /// Complete once the current frame index reaches the last frame, frameCount - 1. Before
+    /// playback starts the frame index is below zero, so this returns false.
     /// </summary>
     public bool IsVideoComplete() {
 
@@ -102,7 +107,7 @@ public class VideoPlayerManager_FullScreen : MonoBehaviour {
         long numFrames = (long)videoPlayer.frameCount;
         Debug.Log("Num frames in video: " + numFrames);
 
-        if (videoPlayer.frame >= numFrames) {
+        if (videoPlayer.frame >= numFrames - 1) {
             Debug.Log("Curr frame: " + videoPlayer.frame);
             isComplete = true;
         }

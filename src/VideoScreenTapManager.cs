@@ -24,9 +24,9 @@ public class VideoScreenTapManager : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Mouse and touch are both polled. Where touches are also reported as mouse button 0, one
-        // press can raise each event twice.
-        if (Input.GetMouseButtonDown(0))
+        // Mouse and touch are both polled. Touches are also reported as mouse button 0, so the
+        // mouse counts only while no finger is on the screen, and one press raises each event once.
+        if (Input.GetMouseButtonDown(0) && Input.touchCount == 0)
         {
             if (OnScreenTap != null)
             {
@@ -34,7 +34,7 @@ public class VideoScreenTapManager : MonoBehaviour
             }
         }
 
-        if (Input.GetMouseButtonUp(0)) {
+        if (Input.GetMouseButtonUp(0) && Input.touchCount == 0) {
             if (OnScreenRelease != null)
             {
                 OnScreenRelease();

@@ -161,8 +161,8 @@ public class VideoUIControlsManager : MonoBehaviour
             numFrames = (long)videoPlayer.frameCount;
 
             // While the finger is on the slider, the user owns its value, so playback progress
-            // doesn't overwrite it.
-            if (!fingerIsOnSlider) {
+            // doesn't overwrite it. Until the clip is prepared there are no frames to divide by.
+            if (!fingerIsOnSlider && numFrames > 0) {
 
                 currFrame = videoPlayer.frame;
 
@@ -200,13 +200,16 @@ public class VideoUIControlsManager : MonoBehaviour
 
     public void ResumeVideo() {
 
-        // Seek first, then call Play 0.25 s later so the seek has time to land.
-        videoPlayer.frame = currFrame;
+        if (videoPlayer != null) {
 
-        StartCoroutine(ResumeVideoPlay());
+            // Seek first, then call Play 0.25 s later so the seek has time to land.
+            videoPlayer.frame = currFrame;
 
-        playButton.gameObject.SetActive(false);
-        pauseButton.gameObject.SetActive(true);
+            StartCoroutine(ResumeVideoPlay());
+
+            playButton.gameObject.SetActive(false);
+            pauseButton.gameObject.SetActive(true);
+        }
     }
 
     public void ManualSetVideoPosition() {

@@ -108,12 +108,14 @@ namespace UnityEngine
         static FrameInput Now => frames.Count > 0 ? frames[0] : null;
 
         /// Host: a finger touches the screen point on the next frame (Began) and lifts on the frame after (Ended).
+        /// As on a phone, the touch is also reported as mouse button 0 going down and up there.
         public static void Touch(Vector2 screenPoint)
         {
             FrameInput down = Ahead(0);
             FrameInput up = Ahead(1);
             down.touches.Add(new Touch { position = screenPoint, phase = TouchPhase.Began });
             up.touches.Add(new Touch { position = screenPoint, phase = TouchPhase.Ended });
+            Click(screenPoint);
         }
 
         /// Host: the left mouse button goes down at the screen point on the next frame and up on the frame after.
@@ -306,6 +308,12 @@ namespace UnityEngine
             Save();
         }
 
+        public static void SetInt(string key, int value)
+        {
+            Entries[key] = new Entry { type = IntType, value = value.ToString(CultureInfo.InvariantCulture) };
+            Save();
+        }
+
         public static void DeleteKey(string key)
         {
             if (Entries.Remove(key))
@@ -387,8 +395,8 @@ namespace UnityEngine
         public bool isFrontFacing { get; }
     }
 
-    /// The phone's camera feed. The stand-in phone has one front camera, "Front Camera", which gives upright,
-    /// unmirrored blank frames of the requested size.
+    /// The phone's camera feed. The stand-in phone has one front camera, "Front Camera", unless the host takes it
+    /// away; it gives upright, unmirrored blank frames of the requested size.
     public class WebCamTexture : Texture
     {
         const string FrontCamera = "Front Camera";
@@ -400,7 +408,8 @@ namespace UnityEngine
         {
         }
 
-        public static WebCamDevice[] devices => new WebCamDevice[] { new WebCamDevice(FrontCamera, true) };
+        /// Host: the phone's cameras; none for a phone without a camera.
+        public static WebCamDevice[] devices { get; set; } = { new WebCamDevice(FrontCamera, true) };
 
         public bool isPlaying => playing;
 

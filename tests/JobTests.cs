@@ -200,6 +200,16 @@ public class JobTests
     }
 
     [Fact]
+    public void Job8_BackTakesBackEveryPointTheAnswerGave()
+    {
+        // Abernathy gives Dolores and Teddy a point; with both taken back Teddy wins the tie with Dolores.
+        string quiz = Quiz.Replace("AR_Control_PythonPass", "AR_Control_Abernathy; wait 2; click BackButton; wait 5.5; tap AR_Control_Pariah")
+            .Replace("AR_Control_Solitude", "AR_Control_Hope").Replace("AR_Control_Bills", "AR_Control_Chips")
+            .Replace("AR_Control_AceClubs", "AR_Control_JackDiamonds");
+        Assert.Contains("You are matched to: Teddy", AppRun.Run(English + ToIntro + quiz));
+    }
+
+    [Fact]
     public void Job9_TheResultIsShownAgainWhenTheMainSceneReopens()
     {
         string output = AppRun.Run(French + ToIntro + Quiz + "; click ReloadAppButton; wait 1; show");
@@ -308,5 +318,16 @@ public class JobTests
         Has("WebCamTexture playing", back);
         HasNot("SelfieRobotCanvas|WWBrandingCanvasFR", back);
         Has("^2-Main_AR_Scene", AppRun.Show(output, 6));
+    }
+
+    [Fact]
+    public void Job13_WithoutACameraTheSelfieStillFadesInTheFilter()
+    {
+        string output = AppRun.Run(English + "; click HomeButton; click SelfieButton; wait 0.5; click TakeSelfieButton; wait 2; show;"
+            + " key escape; show", environment: new Dictionary<string, string> { ["WW_CAMERA"] = "none" });
+        Assert.Contains("No camera detected", output);
+        Has("SelfieRobotImage \\| RawImage texture=robot_filter alpha=1\\b", AppRun.Show(output, 0));
+        Has("CaptureButton", AppRun.Show(output, 0));
+        HasNot("SelfieRobotCanvas", AppRun.Show(output, 1));
     }
 }

@@ -51,7 +51,7 @@ public class RulesTests
     }
 
     [Fact]
-    public void QuizRollBackTakesTheLastAnswersPointBack()
+    public void QuizRollBackTakesBackEveryPointOfTheLastAnswer()
     {
         QuizManager quiz = StartQuiz();
         quiz.ProcessResponse("AR_Control_LasMudas");
@@ -61,16 +61,25 @@ public class RulesTests
         quiz.ProcessResponse("AR_Control_Truth");
         // Without the roll-back the Man in Black would tie Bernard at 2 and win the tie.
         Assert.Equal(QuizManager.CHARACTER.Bernard, quiz.ComputeQuizCharacterMatch());
+
+        // Abernathy credits Dolores and Teddy; a Dolores point left behind would beat Maeve.
+        quiz = StartQuiz();
+        quiz.ProcessResponse("AR_Control_Abernathy");
+        quiz.RollBackLastResponse();
+        quiz.ProcessResponse("AR_Control_PythonPass");
+        Assert.Equal(QuizManager.CHARACTER.Maeve, quiz.ComputeQuizCharacterMatch());
     }
 
     [Fact]
-    public void QuizStaysOnTheLastQuestionAndUnknownAnswersScoreNothing()
+    public void QuizRollBackAfterTheFifthAnswerTakesThatAnswerBackAndLaterAnswersScoreNothing()
     {
         QuizManager quiz = StartQuiz();
-        for (int i = 0; i < 7; i++) quiz.ProcessResponse("AR_Control_Unknown");
-        Assert.Equal(4, quiz.currQuizNumber);
-        quiz.ProcessResponse("AR_Control_AceClubs");
-        Assert.Equal(QuizManager.CHARACTER.Maeve, quiz.ComputeQuizCharacterMatch());
+        foreach (string answer in new[] { "AR_Control_Unknown", "AR_Control_Unknown", "AR_Control_Unknown",
+                     "AR_Control_Chips", "AR_Control_AceClubs", "AR_Control_AceClubs" })
+            quiz.ProcessResponse(answer);
+        Assert.Equal(5, quiz.currQuizNumber);
+        quiz.RollBackLastResponse();
+        Assert.Equal(QuizManager.CHARACTER.Dolores, quiz.ComputeQuizCharacterMatch());
     }
 
     static string ShownCharacter(ARExplorePanel panel)
@@ -135,7 +144,7 @@ public class RulesTests
     }
 
     [Fact]
-    public void ScreenTapRaisesOnlyForTheTaggedControlUnderTheTouch()
+    public void ScreenTapRaisesOnceATouchAndOnlyForTheTaggedControlUnderIt()
     {
         Camera camera = null;
         GameObject control = null, plain = null;
@@ -143,6 +152,7 @@ public class RulesTests
         {
             camera = new GameObject("ARCamera").AddComponent<Camera>();
             camera.gameObject.AddComponent<ScreenTapManager>().ARCamera = camera;
+            camera.gameObject.AddComponent<VideoScreenTapManager>();
             control = new GameObject("AR_Control_Begin");
             control.tag = "ARControl";
             control.transform.position = new Vector3(-0.3f, 0f, 2f);
@@ -152,8 +162,13 @@ public class RulesTests
             plain.AddComponent<SphereCollider>().radius = 0.1f;
         });
         GameObject tapped = null;
-        ScreenTapManager.ARControlClicked handler = go => tapped = go;
+        int clicks = 0, screenTaps = 0, screenReleases = 0;
+        ScreenTapManager.ARControlClicked handler = go => { tapped = go; clicks++; };
+        VideoScreenTapManager.ScreenTap onTap = () => screenTaps++;
+        VideoScreenTapManager.ScreenRelease onRelease = () => screenReleases++;
         ScreenTapManager.OnARControlClicked += handler;
+        VideoScreenTapManager.OnScreenTap += onTap;
+        VideoScreenTapManager.OnScreenRelease += onRelease;
         try
         {
             Input.Touch(camera.WorldToScreenPoint(plain.transform.position));
@@ -165,10 +180,53 @@ public class RulesTests
             Input.Click(camera.WorldToScreenPoint(control.transform.position));
             Engine.Run(0.1f);
             Assert.Same(control, tapped);
+            // A phone reports a touch as the mouse too; it still counts once.
+            Input.Touch(camera.WorldToScreenPoint(control.transform.position));
+            Engine.Run(0.1f);
+            Assert.Equal((2, 4, 4), (clicks, screenTaps, screenReleases));
         }
         finally
         {
             ScreenTapManager.OnARControlClicked -= handler;
+            VideoScreenTapManager.OnScreenTap -= onTap;
+            VideoScreenTapManager.OnScreenRelease -= onRelease;
+        }
+    }
+
+    [Fact]
+    public void CameraRayCasterSelectsOnlyAControlHeldForTwoSeconds()
+    {
+        GameObject control = null;
+        StartScene(() =>
+        {
+            GameObject camera = new GameObject("ARCamera");
+            GameObject crosshairObj = new GameObject("Crosshair");
+            crosshairObj.transform.parent = camera.transform;
+            Crosshair crosshair = crosshairObj.AddComponent<Crosshair>();
+            crosshair.crosshair_view = crosshairObj.AddComponent<SpriteRenderer>();
+            camera.AddComponent<CameraRayCaster>().crosshairObject = crosshairObj;
+            control = new GameObject("AR_Control_Begin");
+            control.tag = "ARControl";
+            control.transform.position = new Vector3(0f, 0f, 2f);
+            control.AddComponent<SphereCollider>().radius = 0.1f;
+        });
+        int selected = 0;
+        CameraRayCaster.OnARControlSelected handler = () => selected++;
+        CameraRayCaster.ARControlSelected += handler;
+        try
+        {
+            Engine.Run(1.5f);
+            // The ray now hits nothing at all: the gaze ends.
+            control.transform.position = new Vector3(2f, 0f, 2f);
+            Engine.Run(1f);
+            Assert.Equal(0, selected);
+            control.transform.position = new Vector3(0f, 0f, 2f);
+            Engine.Run(2.1f);
+            Assert.Equal(1, selected);
+        }
+        finally
+        {
+            CameraRayCaster.ARControlSelected -= handler;
         }
     }
 

@@ -427,7 +427,7 @@ public class MainARSceneManager : MonoBehaviour {
         if (vpManager != null) {
             Debug.Log("Found Video Player... starting video");
             if(PlayerPrefsManager.instance.wasTrackingFoundAtLeastOnce()) {
-                bool isFrench = currLanguage.Equals(StringConstants.FRENCH) ? true : false;
+                bool isFrench = currLanguage.Equals(StringConstants.FRENCH);
                 vpManager.StartVideo(ARVideoPlayerManager.ClipName.Intro, isFrench);
                 ShowIntroControls();
             }
@@ -448,10 +448,10 @@ public class MainARSceneManager : MonoBehaviour {
     void ShowIntroControls() {
         GameObject introControlsClone = null;
         if(PlayerPrefsManager.instance.GetCurrentLanguagePref().Equals(StringConstants.ENGLISH)) {
-            introControlsClone = Instantiate(Intro_Controls, new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject; 
+            introControlsClone = Instantiate(Intro_Controls, new Vector3(0f, 0f, 0f), Quaternion.identity); 
         }
         else {
-            introControlsClone = Instantiate(Intro_Controls_FRENCH, new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject; 
+            introControlsClone = Instantiate(Intro_Controls_FRENCH, new Vector3(0f, 0f, 0f), Quaternion.identity); 
         }
         introControlsClone.transform.parent = AR_TargetControlsContainer.transform;
         introControlsClone.transform.localRotation = Quaternion.identity;	
@@ -600,62 +600,62 @@ public class MainARSceneManager : MonoBehaviour {
         // languages and switch only the indicators. Each controls clone deals its own buttons
         // through DealControls.
         if(currQuestionNumber == 1) {
-            targetControlsClone = Instantiate(Q1_Controls, new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject; 
+            targetControlsClone = Instantiate(Q1_Controls, new Vector3(0f, 0f, 0f), Quaternion.identity); 
             ButtonGroup_Q1 tapControls = targetControlsClone.GetComponent<ButtonGroup_Q1>();
             tapControls.DealControls();
             // Show progress bar
             progressBarObject.SetActive(true);
             // Indicator
             if(isFrench) {
-                targetIndicatorsClone = Instantiate(Q1_IndicatorsFR, new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject;
+                targetIndicatorsClone = Instantiate(Q1_IndicatorsFR, new Vector3(0f, 0f, 0f), Quaternion.identity);
             }
             else {
-                targetIndicatorsClone = Instantiate(Q1_Indicators, new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject;
+                targetIndicatorsClone = Instantiate(Q1_Indicators, new Vector3(0f, 0f, 0f), Quaternion.identity);
             }
         } else if(currQuestionNumber == 2) {
             if(isFrench) {
-                targetControlsClone = Instantiate(Q2_Controls_FR, new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject; 
-                targetIndicatorsClone = Instantiate(Q2_IndicatorsFR, new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject;
+                targetControlsClone = Instantiate(Q2_Controls_FR, new Vector3(0f, 0f, 0f), Quaternion.identity); 
+                targetIndicatorsClone = Instantiate(Q2_IndicatorsFR, new Vector3(0f, 0f, 0f), Quaternion.identity);
             }
             else {
-                targetControlsClone = Instantiate(Q2_Controls, new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject; 
-                targetIndicatorsClone = Instantiate(Q2_Indicators, new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject;
+                targetControlsClone = Instantiate(Q2_Controls, new Vector3(0f, 0f, 0f), Quaternion.identity); 
+                targetIndicatorsClone = Instantiate(Q2_Indicators, new Vector3(0f, 0f, 0f), Quaternion.identity);
             }
             // Indicator
             progressBarManager.SetProgressState(ProgressBarManager.ProgressState.PB_20);
             ButtonGroup_Q2 tapControls = targetControlsClone.GetComponent<ButtonGroup_Q2>();
             tapControls.DealControls();
         } else if(currQuestionNumber == 3) {
-            targetControlsClone = Instantiate(Q3_Controls, new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject; 
+            targetControlsClone = Instantiate(Q3_Controls, new Vector3(0f, 0f, 0f), Quaternion.identity); 
             if(isFrench) {
-                targetIndicatorsClone = Instantiate(Q3_IndicatorsFR, new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject;
+                targetIndicatorsClone = Instantiate(Q3_IndicatorsFR, new Vector3(0f, 0f, 0f), Quaternion.identity);
             }
             else {
-                targetIndicatorsClone = Instantiate(Q3_Indicators, new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject;
+                targetIndicatorsClone = Instantiate(Q3_Indicators, new Vector3(0f, 0f, 0f), Quaternion.identity);
             }
             // Indicator
             progressBarManager.SetProgressState(ProgressBarManager.ProgressState.PB_40);
             ButtonGroup_Q3 tapControls = targetControlsClone.GetComponent<ButtonGroup_Q3>();
             tapControls.DealControls();
         } else if(currQuestionNumber == 4) {
-            targetControlsClone = Instantiate(Q4_Controls, new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject; 
+            targetControlsClone = Instantiate(Q4_Controls, new Vector3(0f, 0f, 0f), Quaternion.identity); 
             if(isFrench) {
-                targetIndicatorsClone = Instantiate(Q4_IndicatorsFR, new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject;
+                targetIndicatorsClone = Instantiate(Q4_IndicatorsFR, new Vector3(0f, 0f, 0f), Quaternion.identity);
             }
             else {
-                targetIndicatorsClone = Instantiate(Q4_Indicators, new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject;
+                targetIndicatorsClone = Instantiate(Q4_Indicators, new Vector3(0f, 0f, 0f), Quaternion.identity);
             }
             // Indicator
             progressBarManager.SetProgressState(ProgressBarManager.ProgressState.PB_60);
             ButtonGroup_Q4 tapControls = targetControlsClone.GetComponent<ButtonGroup_Q4>();
             tapControls.DealControls();
         } else if(currQuestionNumber == 5) {
-            targetControlsClone = Instantiate(Q5_Controls, new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject; 
+            targetControlsClone = Instantiate(Q5_Controls, new Vector3(0f, 0f, 0f), Quaternion.identity); 
             if(isFrench) {
-                targetIndicatorsClone = Instantiate(Q5_IndicatorsFR, new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject;
+                targetIndicatorsClone = Instantiate(Q5_IndicatorsFR, new Vector3(0f, 0f, 0f), Quaternion.identity);
             }
             else {
-                targetIndicatorsClone = Instantiate(Q5_Indicators, new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject;
+                targetIndicatorsClone = Instantiate(Q5_Indicators, new Vector3(0f, 0f, 0f), Quaternion.identity);
             }
             // Indicator
             progressBarManager.SetProgressState(ProgressBarManager.ProgressState.PB_80);
@@ -663,15 +663,15 @@ public class MainARSceneManager : MonoBehaviour {
             tapControls.DealControls();
         } else if(currState == MainAR_SceneState.VIEWING_A1) {
             if(PlayerPrefsManager.instance.GetCurrentLanguagePref().Equals(StringConstants.ENGLISH)) {
-                targetControlsClone = Instantiate(Answer_Controls, new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject;
+                targetControlsClone = Instantiate(Answer_Controls, new Vector3(0f, 0f, 0f), Quaternion.identity);
             }
             else {
-                targetControlsClone = Instantiate(Answer_Controls_FRENCH, new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject;
+                targetControlsClone = Instantiate(Answer_Controls_FRENCH, new Vector3(0f, 0f, 0f), Quaternion.identity);
             }
             targetControlsClone.transform.parent = AR_TargetControlsContainer.transform;
             controlsPosition = new Vector3(0.002f, 0f, -0.013f);
         
-            targetIndicatorsClone = Instantiate(A1_Indicators, new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject;
+            targetIndicatorsClone = Instantiate(A1_Indicators, new Vector3(0f, 0f, 0f), Quaternion.identity);
             AR_TargetVideoPanel.gameObject.SetActive(false);
             menuManager.SetAnswerView();
             progressBarManager.SetProgressState(ProgressBarManager.ProgressState.PB_100);
@@ -711,7 +711,7 @@ public class MainARSceneManager : MonoBehaviour {
     void BeginVideo() {
         ARVideoPlayerManager vpManager = AR_TargetVideoPanel.transform.GetComponent<ARVideoPlayerManager>();
         videoPanel.SetActive(false);
-        bool isFrench = currLanguage.Equals("French") ? true : false;
+        bool isFrench = currLanguage.Equals("French");
         if(currQuestionNumber == 1) {
             vpManager.StartVideo(ARVideoPlayerManager.ClipName.Q1, isFrench);
         } else if(currQuestionNumber == 2) {
@@ -793,10 +793,10 @@ public class MainARSceneManager : MonoBehaviour {
         }
         if(resultCharacer == QuizManager.CHARACTER.Maeve) {
             if(isFrench) {
-                resultObj = Instantiate(maevePrefabFR) as GameObject;
+                resultObj = Instantiate(maevePrefabFR);
             }
             else{
-                resultObj = Instantiate(maevePrefab) as GameObject;
+                resultObj = Instantiate(maevePrefab);
             }
             resultObj.transform.parent = AnswerCharPanel.transform;
             resultObj.transform.localScale = new Vector3(1f, 1f, 1f);
@@ -805,10 +805,10 @@ public class MainARSceneManager : MonoBehaviour {
         }
         else if(resultCharacer == QuizManager.CHARACTER.Dolores) {
             if(isFrench) {
-                resultObj = Instantiate(doloresPrefabFR) as GameObject;
+                resultObj = Instantiate(doloresPrefabFR);
             }
             else{
-                resultObj = Instantiate(doloresPrefab) as GameObject;
+                resultObj = Instantiate(doloresPrefab);
             }
             resultObj.transform.parent = AnswerCharPanel.transform;
             resultObj.transform.localScale = new Vector3(1f, 1f, 1f);
@@ -817,10 +817,10 @@ public class MainARSceneManager : MonoBehaviour {
         }
         else if(resultCharacer == QuizManager.CHARACTER.Teddy) {
             if(isFrench) {
-                resultObj = Instantiate(teddyPrefabFR) as GameObject;
+                resultObj = Instantiate(teddyPrefabFR);
             }
             else{
-                resultObj = Instantiate(teddyPrefab) as GameObject;
+                resultObj = Instantiate(teddyPrefab);
             }
             resultObj.transform.parent = AnswerCharPanel.transform;
             resultObj.transform.localScale = new Vector3(1f, 1f, 1f);
@@ -829,10 +829,10 @@ public class MainARSceneManager : MonoBehaviour {
         }
         else if(resultCharacer == QuizManager.CHARACTER.Bernard) {
             if(isFrench) {
-                resultObj = Instantiate(bernardPrefabFR) as GameObject;
+                resultObj = Instantiate(bernardPrefabFR);
             }
             else{
-                resultObj = Instantiate(bernardPrefab) as GameObject;
+                resultObj = Instantiate(bernardPrefab);
             }
             resultObj.transform.parent = AnswerCharPanel.transform;
             resultObj.transform.localScale = new Vector3(1f, 1f, 1f);
@@ -841,10 +841,10 @@ public class MainARSceneManager : MonoBehaviour {
         }
         else if(resultCharacer == QuizManager.CHARACTER.ManInBlack) {
             if(isFrench) {
-                resultObj = Instantiate(manInBlackPrefabFR) as GameObject;
+                resultObj = Instantiate(manInBlackPrefabFR);
             }
             else{
-                resultObj = Instantiate(manInBlackPrefab) as GameObject;
+                resultObj = Instantiate(manInBlackPrefab);
             }
             resultObj.transform.parent = AnswerCharPanel.transform;
             resultObj.transform.localScale = new Vector3(1f, 1f, 1f);
@@ -853,10 +853,10 @@ public class MainARSceneManager : MonoBehaviour {
         }
         else if(resultCharacer == QuizManager.CHARACTER.Hector) {
             if(isFrench) {
-                resultObj = Instantiate(hectorPrefabFR) as GameObject;
+                resultObj = Instantiate(hectorPrefabFR);
             }
             else{
-                resultObj = Instantiate(hectorPrefab) as GameObject;
+                resultObj = Instantiate(hectorPrefab);
             }
             resultObj.transform.parent = AnswerCharPanel.transform;
             resultObj.transform.localScale = new Vector3(1f, 1f, 1f);
@@ -865,10 +865,10 @@ public class MainARSceneManager : MonoBehaviour {
         }
         else if(resultCharacer == QuizManager.CHARACTER.DrFord) {
             if(isFrench) {
-                resultObj = Instantiate(drFordPrefabFR) as GameObject;
+                resultObj = Instantiate(drFordPrefabFR);
             }
             else{
-                resultObj = Instantiate(drFordPrefab) as GameObject;
+                resultObj = Instantiate(drFordPrefab);
             }
             resultObj.transform.parent = AnswerCharPanel.transform;
             resultObj.transform.localScale = new Vector3(1f, 1f, 1f);

@@ -79,7 +79,7 @@ public class SelfieCam : MonoBehaviour
         {
             // Until the first frame arrives, the texture can report placeholder dimensions, so the
             // ratio is recomputed every frame.
-            float ratio = (float)selfieCam.width / (float)selfieCam.height;
+            float ratio = (float)selfieCam.width / selfieCam.height;
             ratioFitter.aspectRatio = ratio;
 
             // Flips vertically when the device delivers frames upside down.
@@ -108,7 +108,7 @@ public class SelfieCam : MonoBehaviour
 
         if (camAvailable)
         {
-            camDimens = new Vector2((float)selfieCam.width, (float)selfieCam.height);
+            camDimens = new Vector2(selfieCam.width, selfieCam.height);
         }
 
         return camDimens;

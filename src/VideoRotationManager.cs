@@ -24,7 +24,7 @@ public class VideoRotationManager : MonoBehaviour {
     void Update()
     {
         // A square screen (ratio exactly 1) counts as portrait.
-        if (((float)Screen.width/(float)Screen.height) > 1.0f) {
+        if (((float)Screen.width/Screen.height) > 1.0f) {
             if (!isLandscape)
                 swappedOrientation = true;
             

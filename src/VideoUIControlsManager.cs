@@ -166,7 +166,7 @@ public class VideoUIControlsManager : MonoBehaviour
 
                 currFrame = videoPlayer.frame;
 
-                float newValue = (float)currFrame / (float)numFrames;
+                float newValue = (float)currFrame / numFrames;
 
                 portraitSlider.value = sliderWidth * newValue;
             }

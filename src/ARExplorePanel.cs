@@ -320,9 +320,9 @@ public class ARExplorePanel : MonoBehaviour
                 // relative to ExplorePanel and the model sits at the panel's origin, aligned with
                 // its rotation.
                 maeve.transform.parent = ExplorePanel.transform;
-                maeve.transform.localPosition = new Vector3(0, 0, 0);
+                maeve.transform.localPosition = Vector3.zero;
                 maeve.transform.rotation = ExplorePanel.transform.rotation;
-                maeve.transform.localScale = new Vector3(1, 1, 1);
+                maeve.transform.localScale = Vector3.one;
             } else
             {
                 maeve.SetActive(true);
@@ -344,9 +344,9 @@ public class ARExplorePanel : MonoBehaviour
                 }
 
                 dolores.transform.parent = ExplorePanel.transform;
-                dolores.transform.localPosition = new Vector3(0, 0, 0);
+                dolores.transform.localPosition = Vector3.zero;
                 dolores.transform.rotation = ExplorePanel.transform.rotation;
-                dolores.transform.localScale = new Vector3(1, 1, 1);
+                dolores.transform.localScale = Vector3.one;
             }
             else
             {
@@ -370,9 +370,9 @@ public class ARExplorePanel : MonoBehaviour
                 }
 
                 teddy.transform.parent = ExplorePanel.transform;
-                teddy.transform.localPosition = new Vector3(0, 0, 0);
+                teddy.transform.localPosition = Vector3.zero;
                 teddy.transform.rotation = ExplorePanel.transform.rotation;
-                teddy.transform.localScale = new Vector3(1, 1, 1);
+                teddy.transform.localScale = Vector3.one;
             }
             else
             {
@@ -395,9 +395,9 @@ public class ARExplorePanel : MonoBehaviour
                 }
 
                 bernard.transform.parent = ExplorePanel.transform;
-                bernard.transform.localPosition = new Vector3(0, 0, 0);
+                bernard.transform.localPosition = Vector3.zero;
                 bernard.transform.rotation = ExplorePanel.transform.rotation;
-                bernard.transform.localScale = new Vector3(1, 1, 1);
+                bernard.transform.localScale = Vector3.one;
             }
             else
             {
@@ -420,9 +420,9 @@ public class ARExplorePanel : MonoBehaviour
                 }
 
                 manInBlack.transform.parent = ExplorePanel.transform;
-                manInBlack.transform.localPosition = new Vector3(0, 0, 0);
+                manInBlack.transform.localPosition = Vector3.zero;
                 manInBlack.transform.rotation = ExplorePanel.transform.rotation;
-                manInBlack.transform.localScale = new Vector3(1, 1, 1);
+                manInBlack.transform.localScale = Vector3.one;
             }
             else
             {
@@ -445,9 +445,9 @@ public class ARExplorePanel : MonoBehaviour
                 }
 
                 hector.transform.parent = ExplorePanel.transform;
-                hector.transform.localPosition = new Vector3(0, 0, 0);
+                hector.transform.localPosition = Vector3.zero;
                 hector.transform.rotation = ExplorePanel.transform.rotation;
-                hector.transform.localScale = new Vector3(1, 1, 1);
+                hector.transform.localScale = Vector3.one;
             }
             else
             {
@@ -470,9 +470,9 @@ public class ARExplorePanel : MonoBehaviour
                 }
 
                 drFord.transform.parent = ExplorePanel.transform;
-                drFord.transform.localPosition = new Vector3(0, 0, 0);
+                drFord.transform.localPosition = Vector3.zero;
                 drFord.transform.rotation = ExplorePanel.transform.rotation;
-                drFord.transform.localScale = new Vector3(1, 1, 1);
+                drFord.transform.localScale = Vector3.one;
             }
             else
             {

@@ -15,7 +15,7 @@ public class MainARSceneManager : MonoBehaviour {
     /// or 6 are exact.
     /// </summary>
     float numQuestions = 5;
-    string currLanguage = "English";
+    string currLanguage = StringConstants.ENGLISH;
 
     public Camera ARCamera;
    	public GameObject markerWhite;
@@ -175,11 +175,11 @@ public class MainARSceneManager : MonoBehaviour {
         // name leaves the container on its previous parent.
         if(markerName.Equals("black_on_white")) {
             mainARContainer.transform.parent = markerWhite.transform;
-            mainARContainer.transform.localPosition = new Vector3(0f, 0f, 0f);
+            mainARContainer.transform.localPosition = Vector3.zero;
         }
         else if(markerName.Equals("white_on_black")) {
             mainARContainer.transform.parent = markerBlack.transform;
-            mainARContainer.transform.localPosition = new Vector3(0f, 0f, 0f);
+            mainARContainer.transform.localPosition = Vector3.zero;
         }
         AudioManager.PlaySoundEffect(wwAudioManager.SoundEffectName.INIT);
         Animator scanAnimator = FoundMarkerObj.transform.GetComponent<Animator>();
@@ -303,32 +303,32 @@ public class MainARSceneManager : MonoBehaviour {
         }
     }
     /// <summary>
-    /// Rebuilds the result from the stored character name, which must match the strings written by
-    /// WriteResultCharacterToPrefs. A name that matches none of these shows Maeve.
+    /// Rebuilds the result from the stored character name, one of the StringConstants names that
+    /// WriteResultCharacterToPrefs writes. A name that matches none of these shows Maeve.
     /// </summary>
     void BeginFromBack() {
         currState = MainAR_SceneState.VIEWING_A1;
         QuizManager.CHARACTER resultCharacter = QuizManager.CHARACTER.Maeve;
         string resultCharName = PlayerPrefsManager.instance.GetCurrentMatchCharacter();
-        if(resultCharName.Equals("Maeve")) {
+        if(resultCharName.Equals(StringConstants.MAEVE)) {
             resultCharacter = QuizManager.CHARACTER.Maeve;
         }
-        else if(resultCharName.Equals("Dolores")) {
+        else if(resultCharName.Equals(StringConstants.DOLORES)) {
             resultCharacter = QuizManager.CHARACTER.Dolores;
         }
-        else if(resultCharName.Equals("Teddy")) {
+        else if(resultCharName.Equals(StringConstants.TEDDY)) {
             resultCharacter = QuizManager.CHARACTER.Teddy;
         }
-        else if(resultCharName.Equals("Bernard")) {
+        else if(resultCharName.Equals(StringConstants.BERNARD)) {
             resultCharacter = QuizManager.CHARACTER.Bernard;
         }
-        else if(resultCharName.Equals("ManInBlack")) {
+        else if(resultCharName.Equals(StringConstants.MAN_IN_BLACK)) {
             resultCharacter = QuizManager.CHARACTER.ManInBlack;
         }
-        else if(resultCharName.Equals("Hector")) {
+        else if(resultCharName.Equals(StringConstants.HECTOR)) {
             resultCharacter = QuizManager.CHARACTER.Hector;
         }
-        else if(resultCharName.Equals("DrFord")) {
+        else if(resultCharName.Equals(StringConstants.DR_FORD)) {
             resultCharacter = QuizManager.CHARACTER.DrFord;
         }
         SetQuizResultsARContent(resultCharacter);
@@ -354,7 +354,7 @@ public class MainARSceneManager : MonoBehaviour {
     void PlayCurrAnswerSoundEffect() {
         QuizManager.CHARACTER resultCharacter = quizManager.ComputeQuizCharacterMatch();
         bool isFrench = false;
-        if(currLanguage.Equals("French")) {
+        if(currLanguage.Equals(StringConstants.FRENCH)) {
             isFrench = true;
         }
         if(resultCharacter == QuizManager.CHARACTER.Maeve) {
@@ -448,14 +448,14 @@ public class MainARSceneManager : MonoBehaviour {
     void ShowIntroControls() {
         GameObject introControlsClone = null;
         if(PlayerPrefsManager.instance.GetCurrentLanguagePref().Equals(StringConstants.ENGLISH)) {
-            introControlsClone = Instantiate(Intro_Controls, new Vector3(0f, 0f, 0f), Quaternion.identity); 
+            introControlsClone = Instantiate(Intro_Controls, Vector3.zero, Quaternion.identity); 
         }
         else {
-            introControlsClone = Instantiate(Intro_Controls_FRENCH, new Vector3(0f, 0f, 0f), Quaternion.identity); 
+            introControlsClone = Instantiate(Intro_Controls_FRENCH, Vector3.zero, Quaternion.identity); 
         }
         introControlsClone.transform.parent = AR_TargetControlsContainer.transform;
         introControlsClone.transform.localRotation = Quaternion.identity;	
-        introControlsClone.transform.localPosition = new Vector3(0f, 0f, 0f);
+        introControlsClone.transform.localPosition = Vector3.zero;
         lastQuestionControls = introControlsClone;
 
         int introControlsCount = introControlsClone.transform.childCount;
@@ -581,7 +581,7 @@ public class MainARSceneManager : MonoBehaviour {
         // destroy existing controls
         // load new controls
         bool isFrench = false;
-        if(currLanguage.Equals("French")) {
+        if(currLanguage.Equals(StringConstants.FRENCH)) {
             isFrench = true;
         }
 
@@ -595,67 +595,67 @@ public class MainARSceneManager : MonoBehaviour {
 
         GameObject targetControlsClone = null;
         GameObject targetIndicatorsClone = null;
-        Vector3 controlsPosition = new Vector3(0f, 0f, 0f);
+        Vector3 controlsPosition = Vector3.zero;
         // Only Q2 has a French controls prefab. Q1 and Q3–Q5 share one controls prefab across
         // languages and switch only the indicators. Each controls clone deals its own buttons
         // through DealControls.
         if(currQuestionNumber == 1) {
-            targetControlsClone = Instantiate(Q1_Controls, new Vector3(0f, 0f, 0f), Quaternion.identity); 
+            targetControlsClone = Instantiate(Q1_Controls, Vector3.zero, Quaternion.identity); 
             ButtonGroup_Q1 tapControls = targetControlsClone.GetComponent<ButtonGroup_Q1>();
             tapControls.DealControls();
             // Show progress bar
             progressBarObject.SetActive(true);
             // Indicator
             if(isFrench) {
-                targetIndicatorsClone = Instantiate(Q1_IndicatorsFR, new Vector3(0f, 0f, 0f), Quaternion.identity);
+                targetIndicatorsClone = Instantiate(Q1_IndicatorsFR, Vector3.zero, Quaternion.identity);
             }
             else {
-                targetIndicatorsClone = Instantiate(Q1_Indicators, new Vector3(0f, 0f, 0f), Quaternion.identity);
+                targetIndicatorsClone = Instantiate(Q1_Indicators, Vector3.zero, Quaternion.identity);
             }
         } else if(currQuestionNumber == 2) {
             if(isFrench) {
-                targetControlsClone = Instantiate(Q2_Controls_FR, new Vector3(0f, 0f, 0f), Quaternion.identity); 
-                targetIndicatorsClone = Instantiate(Q2_IndicatorsFR, new Vector3(0f, 0f, 0f), Quaternion.identity);
+                targetControlsClone = Instantiate(Q2_Controls_FR, Vector3.zero, Quaternion.identity); 
+                targetIndicatorsClone = Instantiate(Q2_IndicatorsFR, Vector3.zero, Quaternion.identity);
             }
             else {
-                targetControlsClone = Instantiate(Q2_Controls, new Vector3(0f, 0f, 0f), Quaternion.identity); 
-                targetIndicatorsClone = Instantiate(Q2_Indicators, new Vector3(0f, 0f, 0f), Quaternion.identity);
+                targetControlsClone = Instantiate(Q2_Controls, Vector3.zero, Quaternion.identity); 
+                targetIndicatorsClone = Instantiate(Q2_Indicators, Vector3.zero, Quaternion.identity);
             }
             // Indicator
             progressBarManager.SetProgressState(ProgressBarManager.ProgressState.PB_20);
             ButtonGroup_Q2 tapControls = targetControlsClone.GetComponent<ButtonGroup_Q2>();
             tapControls.DealControls();
         } else if(currQuestionNumber == 3) {
-            targetControlsClone = Instantiate(Q3_Controls, new Vector3(0f, 0f, 0f), Quaternion.identity); 
+            targetControlsClone = Instantiate(Q3_Controls, Vector3.zero, Quaternion.identity); 
             if(isFrench) {
-                targetIndicatorsClone = Instantiate(Q3_IndicatorsFR, new Vector3(0f, 0f, 0f), Quaternion.identity);
+                targetIndicatorsClone = Instantiate(Q3_IndicatorsFR, Vector3.zero, Quaternion.identity);
             }
             else {
-                targetIndicatorsClone = Instantiate(Q3_Indicators, new Vector3(0f, 0f, 0f), Quaternion.identity);
+                targetIndicatorsClone = Instantiate(Q3_Indicators, Vector3.zero, Quaternion.identity);
             }
             // Indicator
             progressBarManager.SetProgressState(ProgressBarManager.ProgressState.PB_40);
             ButtonGroup_Q3 tapControls = targetControlsClone.GetComponent<ButtonGroup_Q3>();
             tapControls.DealControls();
         } else if(currQuestionNumber == 4) {
-            targetControlsClone = Instantiate(Q4_Controls, new Vector3(0f, 0f, 0f), Quaternion.identity); 
+            targetControlsClone = Instantiate(Q4_Controls, Vector3.zero, Quaternion.identity); 
             if(isFrench) {
-                targetIndicatorsClone = Instantiate(Q4_IndicatorsFR, new Vector3(0f, 0f, 0f), Quaternion.identity);
+                targetIndicatorsClone = Instantiate(Q4_IndicatorsFR, Vector3.zero, Quaternion.identity);
             }
             else {
-                targetIndicatorsClone = Instantiate(Q4_Indicators, new Vector3(0f, 0f, 0f), Quaternion.identity);
+                targetIndicatorsClone = Instantiate(Q4_Indicators, Vector3.zero, Quaternion.identity);
             }
             // Indicator
             progressBarManager.SetProgressState(ProgressBarManager.ProgressState.PB_60);
             ButtonGroup_Q4 tapControls = targetControlsClone.GetComponent<ButtonGroup_Q4>();
             tapControls.DealControls();
         } else if(currQuestionNumber == 5) {
-            targetControlsClone = Instantiate(Q5_Controls, new Vector3(0f, 0f, 0f), Quaternion.identity); 
+            targetControlsClone = Instantiate(Q5_Controls, Vector3.zero, Quaternion.identity); 
             if(isFrench) {
-                targetIndicatorsClone = Instantiate(Q5_IndicatorsFR, new Vector3(0f, 0f, 0f), Quaternion.identity);
+                targetIndicatorsClone = Instantiate(Q5_IndicatorsFR, Vector3.zero, Quaternion.identity);
             }
             else {
-                targetIndicatorsClone = Instantiate(Q5_Indicators, new Vector3(0f, 0f, 0f), Quaternion.identity);
+                targetIndicatorsClone = Instantiate(Q5_Indicators, Vector3.zero, Quaternion.identity);
             }
             // Indicator
             progressBarManager.SetProgressState(ProgressBarManager.ProgressState.PB_80);
@@ -663,15 +663,15 @@ public class MainARSceneManager : MonoBehaviour {
             tapControls.DealControls();
         } else if(currState == MainAR_SceneState.VIEWING_A1) {
             if(PlayerPrefsManager.instance.GetCurrentLanguagePref().Equals(StringConstants.ENGLISH)) {
-                targetControlsClone = Instantiate(Answer_Controls, new Vector3(0f, 0f, 0f), Quaternion.identity);
+                targetControlsClone = Instantiate(Answer_Controls, Vector3.zero, Quaternion.identity);
             }
             else {
-                targetControlsClone = Instantiate(Answer_Controls_FRENCH, new Vector3(0f, 0f, 0f), Quaternion.identity);
+                targetControlsClone = Instantiate(Answer_Controls_FRENCH, Vector3.zero, Quaternion.identity);
             }
             targetControlsClone.transform.parent = AR_TargetControlsContainer.transform;
             controlsPosition = new Vector3(0.002f, 0f, -0.013f);
         
-            targetIndicatorsClone = Instantiate(A1_Indicators, new Vector3(0f, 0f, 0f), Quaternion.identity);
+            targetIndicatorsClone = Instantiate(A1_Indicators, Vector3.zero, Quaternion.identity);
             AR_TargetVideoPanel.gameObject.SetActive(false);
             menuManager.SetAnswerView();
             progressBarManager.SetProgressState(ProgressBarManager.ProgressState.PB_100);
@@ -687,7 +687,7 @@ public class MainARSceneManager : MonoBehaviour {
             lastQuestionControls = targetControlsClone;
 
             targetIndicatorsClone.transform.parent = AR_TargetIndsContainer.transform;
-            targetIndicatorsClone.transform.localPosition = new Vector3(0f, 0f, 0f);
+            targetIndicatorsClone.transform.localPosition = Vector3.zero;
             targetIndicatorsClone.transform.localRotation = Quaternion.identity;	
             lastQuestionIndicators = targetIndicatorsClone;
         }
@@ -711,7 +711,7 @@ public class MainARSceneManager : MonoBehaviour {
     void BeginVideo() {
         ARVideoPlayerManager vpManager = AR_TargetVideoPanel.transform.GetComponent<ARVideoPlayerManager>();
         videoPanel.SetActive(false);
-        bool isFrench = currLanguage.Equals("French");
+        bool isFrench = currLanguage.Equals(StringConstants.FRENCH);
         if(currQuestionNumber == 1) {
             vpManager.StartVideo(ARVideoPlayerManager.ClipName.Q1, isFrench);
         } else if(currQuestionNumber == 2) {
@@ -748,30 +748,30 @@ public class MainARSceneManager : MonoBehaviour {
         SetQuizResultsARContent(resultCharacter);
     }
     /// <summary>
-    /// These names are read back by BeginFromBack and must stay identical to its strings.
+    /// These names are read back by BeginFromBack.
     /// </summary>
     void WriteResultCharacterToPrefs(QuizManager.CHARACTER resultCharacer) {
         string resultName = string.Empty;
         if(resultCharacer == QuizManager.CHARACTER.Maeve) {
-            resultName = "Maeve";
+            resultName = StringConstants.MAEVE;
         }
         else if(resultCharacer == QuizManager.CHARACTER.Dolores) {
-            resultName = "Dolores";
+            resultName = StringConstants.DOLORES;
         }
         else if(resultCharacer == QuizManager.CHARACTER.Teddy) {
-            resultName = "Teddy";
+            resultName = StringConstants.TEDDY;
         }
         else if(resultCharacer == QuizManager.CHARACTER.Bernard) {
-            resultName = "Bernard";
+            resultName = StringConstants.BERNARD;
         }
         else if(resultCharacer == QuizManager.CHARACTER.ManInBlack) {
-            resultName = "ManInBlack";
+            resultName = StringConstants.MAN_IN_BLACK;
         }
         else if(resultCharacer == QuizManager.CHARACTER.Hector) {
-            resultName = "Hector";
+            resultName = StringConstants.HECTOR;
         }
         else if(resultCharacer == QuizManager.CHARACTER.DrFord) {
-            resultName = "DrFord";
+            resultName = StringConstants.DR_FORD;
         }
         PlayerPrefsManager.instance.SetCurrMatchCharacter(resultName);
     }
@@ -788,7 +788,7 @@ public class MainARSceneManager : MonoBehaviour {
         AR_AnswerPanel.gameObject.SetActive(true);
         AnswerCharPanel.gameObject.SetActive(true);
         bool isFrench = false;
-        if(currLanguage.Equals("French")) {
+        if(currLanguage.Equals(StringConstants.FRENCH)) {
             isFrench = true;
         }
         if(resultCharacer == QuizManager.CHARACTER.Maeve) {
@@ -799,8 +799,8 @@ public class MainARSceneManager : MonoBehaviour {
                 resultObj = Instantiate(maevePrefab);
             }
             resultObj.transform.parent = AnswerCharPanel.transform;
-            resultObj.transform.localScale = new Vector3(1f, 1f, 1f);
-            resultObj.transform.localPosition = new Vector3(0f, 0f, 0f);
+            resultObj.transform.localScale = Vector3.one;
+            resultObj.transform.localPosition = Vector3.zero;
             resultObj.transform.rotation = AnswerCharPanel.transform.rotation;
         }
         else if(resultCharacer == QuizManager.CHARACTER.Dolores) {
@@ -811,8 +811,8 @@ public class MainARSceneManager : MonoBehaviour {
                 resultObj = Instantiate(doloresPrefab);
             }
             resultObj.transform.parent = AnswerCharPanel.transform;
-            resultObj.transform.localScale = new Vector3(1f, 1f, 1f);
-            resultObj.transform.localPosition = new Vector3(0f, 0f, 0f);
+            resultObj.transform.localScale = Vector3.one;
+            resultObj.transform.localPosition = Vector3.zero;
             resultObj.transform.rotation = AnswerCharPanel.transform.rotation;
         }
         else if(resultCharacer == QuizManager.CHARACTER.Teddy) {
@@ -823,8 +823,8 @@ public class MainARSceneManager : MonoBehaviour {
                 resultObj = Instantiate(teddyPrefab);
             }
             resultObj.transform.parent = AnswerCharPanel.transform;
-            resultObj.transform.localScale = new Vector3(1f, 1f, 1f);
-            resultObj.transform.localPosition = new Vector3(0f, 0f, 0f);
+            resultObj.transform.localScale = Vector3.one;
+            resultObj.transform.localPosition = Vector3.zero;
             resultObj.transform.rotation = AnswerCharPanel.transform.rotation;
         }
         else if(resultCharacer == QuizManager.CHARACTER.Bernard) {
@@ -835,8 +835,8 @@ public class MainARSceneManager : MonoBehaviour {
                 resultObj = Instantiate(bernardPrefab);
             }
             resultObj.transform.parent = AnswerCharPanel.transform;
-            resultObj.transform.localScale = new Vector3(1f, 1f, 1f);
-            resultObj.transform.localPosition = new Vector3(0f, 0f, 0f);
+            resultObj.transform.localScale = Vector3.one;
+            resultObj.transform.localPosition = Vector3.zero;
             resultObj.transform.rotation = AnswerCharPanel.transform.rotation;
         }
         else if(resultCharacer == QuizManager.CHARACTER.ManInBlack) {
@@ -847,8 +847,8 @@ public class MainARSceneManager : MonoBehaviour {
                 resultObj = Instantiate(manInBlackPrefab);
             }
             resultObj.transform.parent = AnswerCharPanel.transform;
-            resultObj.transform.localScale = new Vector3(1f, 1f, 1f);
-            resultObj.transform.localPosition = new Vector3(0f, 0f, 0f);
+            resultObj.transform.localScale = Vector3.one;
+            resultObj.transform.localPosition = Vector3.zero;
             resultObj.transform.rotation = AnswerCharPanel.transform.rotation;
         }
         else if(resultCharacer == QuizManager.CHARACTER.Hector) {
@@ -859,8 +859,8 @@ public class MainARSceneManager : MonoBehaviour {
                 resultObj = Instantiate(hectorPrefab);
             }
             resultObj.transform.parent = AnswerCharPanel.transform;
-            resultObj.transform.localScale = new Vector3(1f, 1f, 1f);
-            resultObj.transform.localPosition = new Vector3(0f, 0f, 0f);
+            resultObj.transform.localScale = Vector3.one;
+            resultObj.transform.localPosition = Vector3.zero;
             resultObj.transform.rotation = AnswerCharPanel.transform.rotation;
         }
         else if(resultCharacer == QuizManager.CHARACTER.DrFord) {
@@ -871,8 +871,8 @@ public class MainARSceneManager : MonoBehaviour {
                 resultObj = Instantiate(drFordPrefab);
             }
             resultObj.transform.parent = AnswerCharPanel.transform;
-            resultObj.transform.localScale = new Vector3(1f, 1f, 1f);
-            resultObj.transform.localPosition = new Vector3(0f, 0f, 0f);
+            resultObj.transform.localScale = Vector3.one;
+            resultObj.transform.localPosition = Vector3.zero;
             resultObj.transform.rotation = AnswerCharPanel.transform.rotation;
         }
     }
@@ -923,7 +923,7 @@ public class MainARSceneManager : MonoBehaviour {
         GameObject targetIndicatorsClone = null;
         if(targetIndicatorsClone != null ) {
             targetIndicatorsClone.transform.parent = AR_TargetIndsContainer.transform;
-            targetIndicatorsClone.transform.localPosition = new Vector3(0f, 0f, 0f);
+            targetIndicatorsClone.transform.localPosition = Vector3.zero;
             targetIndicatorsClone.transform.localRotation = Quaternion.identity;	
             lastQuestionIndicators = targetIndicatorsClone;
         }

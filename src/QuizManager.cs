@@ -30,10 +30,9 @@ public class QuizManager : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		// numCharacterResults must equal the number of CHARACTER values. responses has 5 rows to
-		// match numQuizQuestions.
+		// numCharacterResults must equal the number of CHARACTER values.
 		quizSums = new int[numCharacterResults];
-        responses = new int[5, numCharacterResults];
+        responses = new int[numQuizQuestions, numCharacterResults];
 		// -1 means not started until BeginTrackingQuiz sets 0. An answer before that matches no
 		// branch but still advances the question.
 		currQuizNum = -1;

@@ -222,8 +222,6 @@ public class MainARSceneManager : MonoBehaviour {
     }
 
     void HandleARControlClicked(GameObject tappedControl) {
-        Transform tappedControlTransform = tappedControl.transform;
-        string data = tappedControl.name;
         AudioManager.PlaySoundEffect(wwAudioManager.SoundEffectName.BUTTON_TAP);
         // Taps are ignored while waiting to advance and in IDLE, COMPUTING_RESULT and EXPLORING.
         // On the result view, the answer controls use the same tap handling as quiz answers.
@@ -249,7 +247,6 @@ public class MainARSceneManager : MonoBehaviour {
     /// at once.
     /// </summary>
     void Process_Intro_ControlTappedEvent(GameObject tappedControl) {
-        string data = tappedControl.name;
         Transform tappedControlTransform = tappedControl.transform;
 
         var childPos = tappedControlTransform.position;
@@ -271,7 +268,6 @@ public class MainARSceneManager : MonoBehaviour {
     }
 
     void Process_Quiz_ControlTappedEvent(GameObject tappedControl) {
-        string data = tappedControl.name;
         Transform tappedControlTransform = tappedControl.transform;
 
         var childPos = tappedControlTransform.position;
@@ -415,8 +411,7 @@ public class MainARSceneManager : MonoBehaviour {
         }
     }
     void UpdateQuizAnswer(GameObject tappedControl) {
-        string data = tappedControl.name;
-        quizManager.ProcessResponse(data);
+        quizManager.ProcessResponse(tappedControl.name);
     }
     void SetupIntro() {
         Debug.Log("Setup intro...");
@@ -897,7 +892,6 @@ public class MainARSceneManager : MonoBehaviour {
         currState = MainAR_SceneState.EXPLORING;
         // Change into explore panel
         menuManager.SetExploreView();
-        GameObject imgTarget = GameObject.Find("Westworld_ImageTarget");
         AR_TargetVideoPanel.gameObject.SetActive(false);
         AR_AnswerPanel.gameObject.SetActive(false);
         AnswerCharPanel.gameObject.SetActive(false);
@@ -915,7 +909,6 @@ public class MainARSceneManager : MonoBehaviour {
         currPanel.ToggleLeft();
     }
     void SetCurrentExploreView() {
-        ARExplorePanel currPanel = ExplorePanel.transform.GetComponent<ARExplorePanel>();
         Debug.Log("Asked to swap explore panel view");
         if(lastQuestionIndicators != null) {
             Destroy(lastQuestionIndicators.gameObject);

@@ -21,8 +21,7 @@ public class ObjectUtilities : MonoBehaviour {
         //if we've found the gameobject, return
         if (obj.name.Equals(objName))
         {
-            result = obj;
-            return result;
+            return obj;
         }
     
         //Otherwise continue the search

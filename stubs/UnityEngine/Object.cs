@@ -153,14 +153,6 @@ namespace UnityEngine
                 Collect(child.gameObject, includeInactive, found);
         }
 
-        /// Finds an active object of the scene by name.
-        public static GameObject Find(string name)
-        {
-            foreach (GameObject go in Engine.Objects)
-                if (go.activeInHierarchy && go.name == name) return go;
-            return null;
-        }
-
         /// Calls the named method on every script of this object.
         public void SendMessage(string methodName)
         {

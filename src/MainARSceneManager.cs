@@ -277,13 +277,13 @@ public class MainARSceneManager : MonoBehaviour {
         controlAnimator.CrossFade("tap_anim", 0f);
     }
     void HandleARControlTapAnimationEnd(GameObject tappedControl) {
-        string data = tappedControl.name;
-        if(data == "AR_Control_Explore") {
+        string controlName = tappedControl.name;
+        if(controlName == "AR_Control_Explore") {
             StartExploring();
-        } else if(data == "AR_Control_Watch_Trailer") {
+        } else if(controlName == "AR_Control_Watch_Trailer") {
             SceneManager.LoadScene("4-FullScreenVideo_Scene");
         
-        } else if(data == "AR_Control_Take_Pic") {
+        } else if(controlName == "AR_Control_Take_Pic") {
             LaunchSelfieScreen();
         }
         else {
@@ -745,27 +745,27 @@ public class MainARSceneManager : MonoBehaviour {
     /// <summary>
     /// These names are read back by BeginFromBack.
     /// </summary>
-    void WriteResultCharacterToPrefs(QuizManager.CHARACTER resultCharacer) {
+    void WriteResultCharacterToPrefs(QuizManager.CHARACTER resultCharacter) {
         string resultName = string.Empty;
-        if(resultCharacer == QuizManager.CHARACTER.Maeve) {
+        if(resultCharacter == QuizManager.CHARACTER.Maeve) {
             resultName = StringConstants.MAEVE;
         }
-        else if(resultCharacer == QuizManager.CHARACTER.Dolores) {
+        else if(resultCharacter == QuizManager.CHARACTER.Dolores) {
             resultName = StringConstants.DOLORES;
         }
-        else if(resultCharacer == QuizManager.CHARACTER.Teddy) {
+        else if(resultCharacter == QuizManager.CHARACTER.Teddy) {
             resultName = StringConstants.TEDDY;
         }
-        else if(resultCharacer == QuizManager.CHARACTER.Bernard) {
+        else if(resultCharacter == QuizManager.CHARACTER.Bernard) {
             resultName = StringConstants.BERNARD;
         }
-        else if(resultCharacer == QuizManager.CHARACTER.ManInBlack) {
+        else if(resultCharacter == QuizManager.CHARACTER.ManInBlack) {
             resultName = StringConstants.MAN_IN_BLACK;
         }
-        else if(resultCharacer == QuizManager.CHARACTER.Hector) {
+        else if(resultCharacter == QuizManager.CHARACTER.Hector) {
             resultName = StringConstants.HECTOR;
         }
-        else if(resultCharacer == QuizManager.CHARACTER.DrFord) {
+        else if(resultCharacter == QuizManager.CHARACTER.DrFord) {
             resultName = StringConstants.DR_FORD;
         }
         PlayerPrefsManager.instance.SetCurrMatchCharacter(resultName);
@@ -775,7 +775,7 @@ public class MainARSceneManager : MonoBehaviour {
     /// single character. Scale and rotation are set after parenting because parenting keeps the
     /// world transform.
     /// </summary>
-    void SetQuizResultsARContent(QuizManager.CHARACTER resultCharacer) {
+    void SetQuizResultsARContent(QuizManager.CHARACTER resultCharacter) {
         foreach (Transform child in AnswerCharPanel.transform) {
             Destroy(child.gameObject);
         }
@@ -786,7 +786,7 @@ public class MainARSceneManager : MonoBehaviour {
         if(currLanguage.Equals(StringConstants.FRENCH)) {
             isFrench = true;
         }
-        if(resultCharacer == QuizManager.CHARACTER.Maeve) {
+        if(resultCharacter == QuizManager.CHARACTER.Maeve) {
             if(isFrench) {
                 resultObj = Instantiate(maevePrefabFR);
             }
@@ -798,7 +798,7 @@ public class MainARSceneManager : MonoBehaviour {
             resultObj.transform.localPosition = Vector3.zero;
             resultObj.transform.rotation = AnswerCharPanel.transform.rotation;
         }
-        else if(resultCharacer == QuizManager.CHARACTER.Dolores) {
+        else if(resultCharacter == QuizManager.CHARACTER.Dolores) {
             if(isFrench) {
                 resultObj = Instantiate(doloresPrefabFR);
             }
@@ -810,7 +810,7 @@ public class MainARSceneManager : MonoBehaviour {
             resultObj.transform.localPosition = Vector3.zero;
             resultObj.transform.rotation = AnswerCharPanel.transform.rotation;
         }
-        else if(resultCharacer == QuizManager.CHARACTER.Teddy) {
+        else if(resultCharacter == QuizManager.CHARACTER.Teddy) {
             if(isFrench) {
                 resultObj = Instantiate(teddyPrefabFR);
             }
@@ -822,7 +822,7 @@ public class MainARSceneManager : MonoBehaviour {
             resultObj.transform.localPosition = Vector3.zero;
             resultObj.transform.rotation = AnswerCharPanel.transform.rotation;
         }
-        else if(resultCharacer == QuizManager.CHARACTER.Bernard) {
+        else if(resultCharacter == QuizManager.CHARACTER.Bernard) {
             if(isFrench) {
                 resultObj = Instantiate(bernardPrefabFR);
             }
@@ -834,7 +834,7 @@ public class MainARSceneManager : MonoBehaviour {
             resultObj.transform.localPosition = Vector3.zero;
             resultObj.transform.rotation = AnswerCharPanel.transform.rotation;
         }
-        else if(resultCharacer == QuizManager.CHARACTER.ManInBlack) {
+        else if(resultCharacter == QuizManager.CHARACTER.ManInBlack) {
             if(isFrench) {
                 resultObj = Instantiate(manInBlackPrefabFR);
             }
@@ -846,7 +846,7 @@ public class MainARSceneManager : MonoBehaviour {
             resultObj.transform.localPosition = Vector3.zero;
             resultObj.transform.rotation = AnswerCharPanel.transform.rotation;
         }
-        else if(resultCharacer == QuizManager.CHARACTER.Hector) {
+        else if(resultCharacter == QuizManager.CHARACTER.Hector) {
             if(isFrench) {
                 resultObj = Instantiate(hectorPrefabFR);
             }
@@ -858,7 +858,7 @@ public class MainARSceneManager : MonoBehaviour {
             resultObj.transform.localPosition = Vector3.zero;
             resultObj.transform.rotation = AnswerCharPanel.transform.rotation;
         }
-        else if(resultCharacer == QuizManager.CHARACTER.DrFord) {
+        else if(resultCharacter == QuizManager.CHARACTER.DrFord) {
             if(isFrench) {
                 resultObj = Instantiate(drFordPrefabFR);
             }

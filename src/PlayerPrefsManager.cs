@@ -13,7 +13,7 @@ public class PlayerPrefsManager {
     //determines whether person has chosen their language preference
     private StringConstants.Language language;
     //stores if a quiz was done this session and the result to display if it was
-    private bool isQuizComletedThisSession = false;
+    private bool isQuizCompletedThisSession = false;
     /// <summary>
     /// The constructor always overwrites this value, so it never survives construction.
     /// </summary>
@@ -50,7 +50,7 @@ public class PlayerPrefsManager {
 	{
 		//BEGIN immediate checks
 		SetAppOpenLanguagePrefs ();
-		SetaAppOpenQuizResultPrefs ();
+		SetAppOpenQuizResultPrefs ();
 		//END immediate checks
 	}
 
@@ -99,19 +99,19 @@ public class PlayerPrefsManager {
 	}
 
 	//Get quizResult from last time app opened
-	private void SetaAppOpenQuizResultPrefs()
+	private void SetAppOpenQuizResultPrefs()
 	{
 		// A stored int other than 0 or 1 leaves the field at its default of false.
 		if (PlayerPrefs.HasKey (preferenceKeys[(int)PreferenceIndex.QUIZ_COMPLETE_THIS_SESSION])) {
 			int result = PlayerPrefs.GetInt (preferenceKeys[(int)PreferenceIndex.QUIZ_COMPLETE_THIS_SESSION]);
 
 			if (result == 0) {
-				isQuizComletedThisSession = false;
+				isQuizCompletedThisSession = false;
 			} else if (result == 1){
-				isQuizComletedThisSession = true;
+				isQuizCompletedThisSession = true;
 			}
 		} else {
-			isQuizComletedThisSession = false;
+			isQuizCompletedThisSession = false;
 		}
 
 		//character pref
@@ -183,13 +183,13 @@ public class PlayerPrefsManager {
 			result = 1; //true
 		} 
 
-		isQuizComletedThisSession = isQuizDoneThisSession;
+		isQuizCompletedThisSession = isQuizDoneThisSession;
 		PlayerPrefs.SetInt (preferenceKeys[(int)PreferenceIndex.QUIZ_COMPLETE_THIS_SESSION], result);
 	}
 
 	public bool IsQuizCompleteThisSession ()
 	{
-		return isQuizComletedThisSession;
+		return isQuizCompletedThisSession;
 	}
 	
 	/// <summary>
@@ -221,7 +221,7 @@ public class PlayerPrefsManager {
 	/// </summary>
 	public void ResetQuizResults()
 	{
-		isQuizComletedThisSession = false;
+		isQuizCompletedThisSession = false;
 		currMatchCharacter = StringConstants.UNDEFINED;
 		PlayerPrefs.DeleteKey (preferenceKeys[(int)PreferenceIndex.QUIZ_COMPLETE_THIS_SESSION]);
 		PlayerPrefs.DeleteKey (preferenceKeys[(int)PreferenceIndex.MATCH_CHARACTER_THIS_SESSION]);

@@ -27,7 +27,7 @@ public class SelfieManager : MonoBehaviour
     Color[] robotColorPixelsDefault;
     Color[] robotColorPixels;
 
-    Texture2D screeshotTexture;
+    Texture2D screenshotTexture;
 
     Vector2 newTextureDims;
 

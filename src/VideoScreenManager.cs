@@ -7,7 +7,7 @@ public class VideoScreenManager : MonoBehaviour
 
     public GameObject videoPanel;
 
-    private VideoPlayerManager_FullScreen videoPlayer;
+    private VideoPlayerManager_FullScreen videoPlayerManager;
 
     public VideoUIControlsManager videoUIControlsManager;
 
@@ -15,7 +15,7 @@ public class VideoScreenManager : MonoBehaviour
     void Start()
     {
 
-        videoPlayer = videoPanel.GetComponent<VideoPlayerManager_FullScreen>();
+        videoPlayerManager = videoPanel.GetComponent<VideoPlayerManager_FullScreen>();
 
         StartCoroutine(StartVideo());
     }
@@ -26,7 +26,7 @@ public class VideoScreenManager : MonoBehaviour
         // cache the player's frameCount at that point.
         yield return new WaitForSeconds(0.5f);
 
-        videoPlayer.StartVideo(VideoPlayerManager_FullScreen.ClipName.PROMO_1);
+        videoPlayerManager.StartVideo(VideoPlayerManager_FullScreen.ClipName.PROMO_1);
 
         yield return new WaitForSeconds(0.15f);
 

@@ -17,7 +17,7 @@ public class VideoUIControlsManager : MonoBehaviour
     private long numFrames;
     private long currFrame;
 
-    private float sliderWidth;
+    private float sliderMaxValue;
 
     private bool videoPaused;
 
@@ -54,7 +54,7 @@ public class VideoUIControlsManager : MonoBehaviour
     {
         // The slider's max value stands for the whole clip: value = maxValue * frame / frameCount.
         // With maxValue 1000 and frame 150 of 600, the value is 250.
-        sliderWidth = portraitSlider.maxValue;
+        sliderMaxValue = portraitSlider.maxValue;
 
         videoPaused = false;
 
@@ -168,7 +168,7 @@ public class VideoUIControlsManager : MonoBehaviour
 
                 float newValue = (float)currFrame / numFrames;
 
-                portraitSlider.value = sliderWidth * newValue;
+                portraitSlider.value = sliderMaxValue * newValue;
             }
 
             // Hiding is held off while dragging, even after a canvas release.
@@ -227,7 +227,7 @@ public class VideoUIControlsManager : MonoBehaviour
 
                 float sliderValue = portraitSlider.value;
 
-                float valRatio = sliderValue / sliderWidth;
+                float valRatio = sliderValue / sliderMaxValue;
                 // The inverse of the progress mapping. With maxValue 1000, a value of 250 and 600
                 // frames, the frame is 150.
                 long newFrame = (long)(numFrames * valRatio);
